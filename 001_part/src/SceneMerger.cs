@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SceneMerger : MonoBehaviour
+{
+	public SceneMerger() {}
+	public virtual void Update()
+	{
+		Application.LoadLevelAdditive("interfaceElements");
+	}
+	public virtual void Main() {}
+}

@@ -1,0 +1,107 @@
+using UnityEngine;
+
+public class CandlePuzzle : MonoBehaviour {
+	
+	public Rotator				mainRotator;
+	public SceneInventoryHotSpot	emptyCandle;
+	public GameObject				blueCandle;
+	public GameObject				redCandle;
+	public ActionOnHelper		ActionOnComplete;
+	public Inventory_Items_t			correctCandle;
+	public int							correctPosition;
+	public States_t						WinState;
+	private bool						Initialized;
+	
+	void Start () {
+		
+	}
+	
+	public void Update ()
+	{
+		if (!Initialized)
+		{
+			Initialized = true;
+			if(emptyCandle.CurrentInventory == Inventory_Items_t.BlueCandle)
+			{
+				setBlueCandle();
+			}
+			if(emptyCandle.CurrentInventory == Inventory_Items_t.RedCandle)
+			{
+				setRedCandle();
+			}
+		}
+	}
+	
+	
+	public void RotateItem ()
+	{
+		if (mainRotator.currentStep == 3)
+		{
+			mainRotator.RotateToTime(0,0.7f,true);
+		}
+		else
+		{
+			mainRotator.Rotate();
+		}
+		if(correctCandle == emptyCandle.CurrentItem && mainRotator.currentStep == correctPosition)
+		{
+			ActionOnComplete.RunAction();
+		}
+		else
+		{
+			ChapterData.instance.RemoveState(WinState);
+		}
+	}
+	
+	
+	public void checkCandleColour()
+	{
+		if(emptyCandle.CurrentInventory == Inventory_Items_t.BlueCandle)
+		{
+			setBlueCandle();
+		}
+		if(emptyCandle.CurrentInventory == Inventory_Items_t.RedCandle)
+		{
+			setRedCandle();
+		}
+	}
+
+	public void checkWin(){
+		if(correctCandle == emptyCandle.CurrentItem && mainRotator.currentStep == correctPosition)
+		{
+			ActionOnComplete.RunAction();
+		}
+		else
+		{
+			ChapterData.instance.RemoveState(WinState);
+		}
+	}
+	public void setBlueCandle()
+	{
+		Debug.Log("Working with the BLUE candle "+emptyCandle.DisplayObject);
+		Vector3 objrot = (emptyCandle.DisplayObject.transform.localEulerAngles);
+		objrot = Vector3.zero;
+		emptyCandle.DisplayObject.transform.localEulerAngles = objrot;
+		Debug.Log("Rotating "+emptyCandle.DisplayObject+" to 0, 0, 0");
+		
+		Vector3 objscale = (emptyCandle.DisplayObject.transform.localScale);
+		objscale = Vector3.one;
+		emptyCandle.DisplayObject.transform.localScale = objscale;
+		checkWin();
+	}
+
+	public void setRedCandle()
+	{
+		Debug.Log("Working with the RED Candle");
+		Vector3 objrot = (emptyCandle.DisplayObject.transform.localEulerAngles);
+		objrot = Vector3.zero;
+		emptyCandle.DisplayObject.transform.localEulerAngles = objrot;
+		Debug.Log("Rotating "+emptyCandle.DisplayObject+" to 0, 0, 0");
+		
+		Vector3 objscale = (emptyCandle.DisplayObject.transform.localScale);
+		objscale = Vector3.one;
+		emptyCandle.DisplayObject.transform.localScale = objscale;
+		checkWin();
+	}
+	
+}

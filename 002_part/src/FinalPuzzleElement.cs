@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FinalPuzzleElement : MonoBehaviour 
+{
+	public FPEType Type;
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class FusePuzzle : MonoBehaviour
+{
+    public MiniGame Game;
+    public Rotator [] Fuses;
+    public ActionOnHelper ActionOnWin;
+
+    // Use this for initialization
+    void Start()
+    {
+        Game.Initialize(gameObject);
+    }
+
+  
+
+    public void CheckFuseGameWin()
+    {
+        Debug.Log("In the Fuse Game Check");
+        for (int i = 0; i < Fuses.Length; i++)
+        {
+            if (Fuses[i].currentStep != 2 &&
+                Fuses[i].currentStep != 4 &&
+                Fuses[i].currentStep != 0)
+            {
+                Debug.Log("Current Step " + Fuses[i].name + " " + Fuses[i].currentStep);
+                return;
+            }
+        }
+
+        Game.Win();
+        ActionOnWin.RunAction();
+    }
+    bool compare_angles(float expected, GameObject go)
+    {
+        float x1 = expected - 5;
+        float x2 = expected + 5;
+
+        float x3 = go.transform.localEulerAngles.z;
+
+        return ( x3 >= x1 && x3 <= x2);
+    }
+    void solvePuzzle()
+    {
+
+        for (int i = 0; i < Fuses.Length; i++)
+        {
+            Fuses[i].RotateTo(0);
+            CheckFuseGameWin();
+        }
+    }
+
+    public void Skip()
+    {
+        solvePuzzle();
+        Game.Win();
+        ActionOnWin.RunAction();
+    }
+}

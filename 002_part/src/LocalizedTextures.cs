@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LocalizedTextures : MonoBehaviour 
+{
+
+    public GameObject[] SourceObjects;
+}

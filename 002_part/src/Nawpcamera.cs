@@ -1,0 +1,14 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ImageAndState
+{
+    private ShowHide gameObject;
+    private States_t State;
+}
+
+public class NAWPCamera : MonoBehaviour 
+{
+    public ImageAndState[] ImageList;
+    public int CurrentImage;
+}

@@ -1,0 +1,5 @@
+enum PlayMode : int {
+		Normal = 0,
+		TimeMode = 1,
+		HardMode = 2
+	}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class SpriteTextResource : MonoBehaviour {
+
+    public GlobalStrings_t Str;
+    public StringAction_t StringAction = StringAction_t.hint;
+   
+
+	// Use this for initialization
+	void Start () 
+    {
+        if (Str != GlobalStrings_t.NoString)
+        {   
+            string temp = ChapterData.instance.GetGlobalString(Str, StringAction);
+         
+
+            gameObject.GetComponent<SpriteText>().Text = temp;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+public enum StringAction_t : int {
+	NONE = 0,
+	pickup = 1,
+	look = 2,
+	hint = 3,
+	InvDrop = 4,
+	cond0 = 5,
+	cond1 = 6,
+	cond2 = 7,
+	cond3 = 8,
+	cond4 = 9,
+	cond5 = 10,
+	cond6 = 11,
+	hint1 = 12,
+	hint2 = 13,
+	hint3 = 14,
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/*! \brief Simple script for loading levels when they are ready via a WWW object
+ * 
+ */
+public class sideLoader : MonoBehaviour
+{
+	
+    public SpriteText progressPercentage;
+    public UIProgressBar progressBar;
+	public ShowHide infoBox;
+    public bool bDownloading;
+	public SpriteText availableSpace;
+	
+    private WWW download;
+
+    // Use this for initialization
+	void Start()
+	{
+		download = WWW.LoadFromCacheOrDownload("http://cdn.example/downloads/mobile/android/streamed/Streamed-Levels.unity3d", 2);
+		
+		//attempt display space free info
+		var drives = System.IO.DriveInfo.GetDrives();
+		
+		foreach (var drive in drives)
+		{
+		    Debug.Log((drive.AvailableFreeSpace / 1024 / 1024));
+			
+			string testString = (drive.AvailableFreeSpace / 1024 / 1024).ToString();
+			availableSpace.Text = testString;
+		}
+	}
+	
+	private void Update()
+	{
+		if (bDownloading)
+		{
+			if (Application.internetReachability != NetworkReachability.NotReachable)
+			{
+				if (!download.isDone)
+				{
+					progressBar.Value = download.progress;
+					float percent = (float)download.progress * 100;
+					int natural = (int)percent;
+					progressPercentage.Text = (natural).ToString();
+				}
+				else
+				{
+					Application.LoadLevel("title");
+				}
+			}
+			else
+			{
+				EtceteraAndroid.showAlert ("No Internet", "Your device is currently not connected to a network. Please connect to proceed with download", "OK");
+			}
+		}
+	}
+	
+	private void displayInfo()
+	{
+	}
+	
+	private void proccedToDownload()
+	{
+       bDownloading = true;	
+	}
+}
