@@ -237,11 +237,11 @@ public class ConditionHelper
 
     public bool ShowString(Precondition prec, Scene_Items_t scene_item,Inventory_Items_t inv)
     {
-        if (prec != null && prec.Inventory.StringAction != Actions_t.NONE)
+        if (prec != null && prec.Inventory.StringAction != StringAction_t.NONE)
         {
             ChapterData.instance.ShowString(scene_item, prec.Inventory.StringAction,inv);
         }
-        else if (prec != null && prec.State.StringAction != Actions_t.NONE)
+        else if (prec != null && prec.State.StringAction != StringAction_t.NONE)
         {
             ChapterData.instance.ShowString(scene_item, prec.State.StringAction, inv);
         }
@@ -412,7 +412,7 @@ public class ActionOnHelper
     }
     public void ChangeZoomState()
     {
-        if (ZoomControl != ZoomState.DoNothing)
+        if (ZoomControl != ZoomState.NONE)
         {
             CameraControls cameraControl = UnityEngine.Camera.main.GetComponent<CameraControls>();
             if (ZoomControl == ZoomState.Enable)

@@ -69,6 +69,11 @@ public class Button : MonoBehaviour
 		}
 	}
 	
+	void Awake()
+	{
+		theHotSpot.AddInputDelegate(InputDelegate);
+	}
+	
 	void Update()
 	{
 		if ( pendingEndTrack && Time.time > endTrackTime )

@@ -139,12 +139,12 @@ public class EZSimpleHotSpot : MonoBehaviour, IUIObject
 		            {
 		                if (scene_item != Scene_Items_t.NONE)
 		                {
-		                    ChapterData.instance.ShowString(scene_item, clickStringAction);
+		                    ChapterData.instance.ShowString(scene_item, clickStringAction, Inventory_Items_t.NONE);
 		                }
 		                if (ActionsOnClick != null)
 		                    ActionsOnClick.RunAction();
 		            } else if ( failedCondition != null ) {
-						EnabledWhen.ShowString(failedCondition, scene_item);
+						EnabledWhen.ShowString(failedCondition, scene_item, Inventory_Items_t.NONE);
 					}
 				}
             }

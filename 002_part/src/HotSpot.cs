@@ -30,7 +30,7 @@ public class HotSpot : MonoBehaviour
 		}
 
 		// Level Item state change required and not at that state
-		if( cond.State.State != Scene_Items_t.NONE && ! ChapterData.instance.HasState( cond.State.State ) )
+		if( cond.State.State != States_t.NONE && ! ChapterData.instance.HasState( cond.State.State ) )
 		{
 			return false;
 		}

@@ -24,4 +24,10 @@ public enum Inventory_Items_t : int {
 	pipe4 = 61,
 	pipe5 = 62,
 	pipe6 = 63,
+	BlueCandle = 124,
+	RedCandle = 125,
+	WhiteLens = 200,
+	FireflyClose_1 = 201,
+	CODE_SCREWDRIVER = 202,
+	game_ticket_h = 203,
 }

@@ -81,7 +81,7 @@ public class ShowHide : MonoBehaviour
     } 
   } 
  
-  public void Show( bool bFade, bool bRunActions = true ) 
+  public void Show( bool bFade = true, bool bRunActions = true ) 
   {
     if ( 0 >= Delay ) 
     { 
@@ -109,7 +109,7 @@ public class ShowHide : MonoBehaviour
     } 
   } 
  
-  public void Hide( bool bFade, bool bRunActions = true ) 
+  public void Hide( bool bFade = true, bool bRunActions = true ) 
   { 
     if ( 0 >= Delay ) 
     { 

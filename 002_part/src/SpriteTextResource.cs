@@ -9,7 +9,7 @@ public class SpriteTextResource : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
     {
-        if (Str != GlobalStrings_t.NoString)
+        if (Str != GlobalStrings_t.NONE)
         {   
             string temp = ChapterData.instance.GetGlobalString(Str, StringAction);
          
