@@ -75,6 +75,7 @@ static class Program
 		ShowHide sh = go.AddComponent<ShowHide>();
 		sh.Visible = visible;
 		sh.Persist = false;
+		sh.objGUID = "title/" + name;
 		return sh;
 	}
 

@@ -10,6 +10,16 @@ public abstract class Scene : IDisposable
 	{
 		Engine.Reset();
 		Debug.output = System.IO.TextWriter.Null;
+		IABAndroid.asked.Clear();
+		VCast.shown = Amazon.shown = 0;
+		BillingRevolution.gameObjectName = BillingRevolution.callbackMethod = null;
+		EtceteraAndroid.shown = null;
+		EtceteraAndroid.progressShowing = false;
+		OpenFeint.initialized = OpenFeint.dashboardOpened = false;
+		OpenFeint.unlocked.Clear();
+		LORVOZA.events.Clear();
+		LORVOZA.adsRunning = LORVOZA.ratingShown = false;
+		Utils.EnableMouseEvents();
 	}
 
 	public void Dispose() { Engine.Reset(); }
