@@ -11,7 +11,7 @@ using UnityEngine;
 static class Program
 {
 	const string PrefsFile = "prefs.txt";
-	static TitleController title;
+	internal static TitleController title;
 
 	static void Main()
 	{
@@ -34,7 +34,7 @@ static class Program
 	}
 
 	// The button's message goes to the object whose script has it.
-	static bool Press(string message)
+	internal static bool Press(string message)
 	{
 		foreach (GameObject go in Engine.Objects())
 			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
@@ -98,7 +98,7 @@ static class Program
 	}
 
 	// The title scene: the objects the title screen's scripts look up or are handed.
-	static void BuildTitle()
+	internal static void BuildTitle()
 	{
 		new GameObject("GameSave").AddComponent("GameSave");
 		Screen("Upsell", false);

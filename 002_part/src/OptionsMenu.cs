@@ -129,8 +129,8 @@ public class OptionsMenu : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        float mvolume = PlayerPrefs.GetFloat(this.MusicVolumeName, 0.6999999f);
-        float svolume = PlayerPrefs.GetFloat(this.SoundVolumeName, 0.6999999f);
+        float mvolume = PlayerPrefs.GetFloat(this.MusicVolumeName, 1f);
+        float svolume = PlayerPrefs.GetFloat(this.SoundVolumeName, 1f);
         
         // screw it - just set it here. We loose localization if I do it the proper way
         if (MusicVolumeIndicator != null)
