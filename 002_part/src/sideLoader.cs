@@ -17,7 +17,7 @@ public class sideLoader : MonoBehaviour
     // Use this for initialization
 	void Start()
 	{
-		download = WWW.LoadFromCacheOrDownload("http://cdn.example/downloads/mobile/android/streamed/Streamed-Levels.unity3d", 2);
+		download = WWW.LoadFromCacheOrDownload("http://cdn.example/downloads/mobile/android/NightmareAdventures_WP/NAWPDroid-Streamed-Levels.unity3d", 2);
 		
 		//attempt display space free info
 		var drives = System.IO.DriveInfo.GetDrives();
