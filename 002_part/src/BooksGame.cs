@@ -72,6 +72,7 @@ public class BooksGame : MonoBehaviour {
     }
     void OnSolved() {
         bGameSolved=true;
+        Game.Win();
         ActionOnWin.RunAction();
     }
     public void Skip() {

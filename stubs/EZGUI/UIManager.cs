@@ -108,9 +108,9 @@ public class UIManager : MonoBehaviour
 		foreach (BoxCollider box in FindAll())
 		{
 			if (box.size.x == 0 || box.size.y == 0 || !box.enabled) continue;
-			Vector3 a = box.transform.TransformPoint(box.center - box.size / 2);
-			Vector3 b = box.transform.TransformPoint(box.center + box.size / 2);
-			if (p.x < Mathf.Min(a.x, b.x) || p.x > Mathf.Max(a.x, b.x) || p.y < Mathf.Min(a.y, b.y) || p.y > Mathf.Max(a.y, b.y)) continue;
+			// in the box's own (maybe rotated) frame, as a ray hits it
+			Vector3 l = box.transform.InverseTransformPoint(new Vector3(p.x, p.y, box.transform.position.z)) - box.center;
+			if (Mathf.Abs(l.x) > box.size.x / 2 || Mathf.Abs(l.y) > box.size.y / 2) continue;
 			if (best == null || box.transform.position.z < best.transform.position.z) best = box.gameObject;
 		}
 		return best;
