@@ -603,6 +603,8 @@ public class InventoryController : MonoBehaviour
 
       item.Swatch.transform.position = newPos;
       item.Count = item.Count - numToRemove;
+      ApplyInventoryItemScale(item.Swatch, item.ID, true);
+      ChapterData.instance.NotifyInventoryChanged(item.ID);
     }
     else
     {

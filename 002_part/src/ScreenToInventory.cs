@@ -46,6 +46,7 @@ public class ScreenToInventory : MonoBehaviour, IUIObject
 
 	public void AnimateToInventory()
 	{
+		if (GameSave.GetChapterInt(gameObject.name + "PickedUp", 0) != 0) return; // already on its way
 		InventoryItemDef itemDef = ChapterData.instance.FindInventoryItem((int)Inventory);
 		InventoryController.instance.StartItemToInventory(gameObject.name, itemDef.gameObject.name, Inventory);
 		InventoryController.instance.playPickupSound();
