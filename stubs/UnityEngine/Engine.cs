@@ -39,7 +39,8 @@ namespace UnityEngine
 
 		internal static string LevelName(int index) { return index >= 0 && index < s_levels.Count ? s_levels[index] : null; }
 
-		// Objects made inside build() wake (Awake, OnEnable) when it returns, as a loaded scene does.
+		// Objects made inside build() wake (Awake, OnEnable) when it returns, as a loaded scene does:
+		// last made first, so children wake before their parents.
 		public static void Build(Action build)
 		{
 			bool outer = s_building == null;
@@ -51,7 +52,7 @@ namespace UnityEngine
 				{
 					List<MonoBehaviour> list = s_building;
 					s_building = null;
-					foreach (MonoBehaviour mb in list) Wake(mb);
+					for (int i = list.Count - 1; i >= 0; i--) Wake(list[i]);
 				}
 			}
 		}
