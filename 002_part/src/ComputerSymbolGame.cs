@@ -55,6 +55,7 @@ public class ComputerSymbolGame : MonoBehaviour
         {
             ChapterData.instance.RemoveState(i);
         }
+        TestSymbols();
     }
 	/// <summary>
 	/// Tests the symbols.

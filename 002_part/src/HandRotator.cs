@@ -96,7 +96,7 @@ public class HandRotator : MonoBehaviour
         Hands[0].RotateToTime(2, 0.5f, false);
         Hands[1].RotateToTime(7, 0.5f, false);
         Hands[2].RotateToTime(3, 0.5f, false);
-        Hands[2].RotateToTime(6, 0.5f, false);
+        Hands[3].RotateToTime(6, 0.5f, false);
         bSkipping = true;
         skipCheckTime = Time.time + 1.0f;
 	}
