@@ -211,13 +211,13 @@ public class ConditionHelper
                 failPrec = cond[i]; ;
             }
         }
-        return cond.Length != 0;
+        return cond.Length == 0;
     }
     public bool CheckConditions( ref Precondition failingPrecondition)
     {
         bool returnVal = true;
 
-        if (!(CheckConditions(RequiredALL, true, ref failingPrecondition) ||
+        if (!(CheckConditions(RequiredALL, true, ref failingPrecondition) &&
             CheckConditions(RequiredANY, false, ref failingPrecondition) == returnVal))
         {
             returnVal = false;

@@ -7,7 +7,7 @@ public class Dragger : MonoBehaviour {
 	public GameObject[] HotSpots;
 	public GameObject DragBounds;
 	public bool Locked = false;
-	[NonSerialized]public string objGUID = System.Guid.NewGuid().ToString();
+	public string objGUID = System.Guid.NewGuid().ToString();
 	
 	private bool m_bDragging = false;
 	private FadeOutIn m_anim = null;
@@ -37,6 +37,7 @@ public class Dragger : MonoBehaviour {
 			if(GameSave.instance.ReadVector3(objGUID, ref newPos)) {
 				gameObject.transform.localPosition = newPos;
 			}
+			Locked = GameSave.GetChapterInt(objGUID + "lock", Locked == true ? 1 : 0) != 0;
 		}
 		
 	}
@@ -255,8 +256,7 @@ public class Dragger : MonoBehaviour {
 		if(Persist)
 		{
 			GameSave.instance.WriteVector3(objGUID, gameObject.transform.localPosition);
-			int intLock = GameSave.GetChapterInt(objGUID + "lock", Locked == true ? 1 : 0);
-			Locked = (intLock != 0);
+			GameSave.SetChapterInt(objGUID + "lock", Locked == true ? 1 : 0);
 		}
 	}
 }

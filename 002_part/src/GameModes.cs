@@ -144,7 +144,6 @@ public class GameModes : MonoBehaviour
 		
         if (addToTime != 0)
         {
-            addToTime = 0;
 			
             return r + addToTime;
         }

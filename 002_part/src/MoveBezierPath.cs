@@ -31,6 +31,7 @@ public class MoveBezierPath : MonoBehaviour {
 			dict = null;
 		}
 		
+		CurrentPt = GameSave.GetChapterInt(objGUID + "mvb", CurrentPt);
 		gameObject.transform.position = Pts[CurrentPt].gameObject.transform.position;
 	}
 	

@@ -26,8 +26,8 @@ public class PlayerMgr : MonoBehaviour
     // Use this for initialization
     void Start () 
     {
-        m_curPlayerName = PlayerPrefs.GetString("CurPlayerName");
-        m_curPlayerGUID = PlayerPrefs.GetString("CurPlayerGuid");
+        m_curPlayerName = GameSave.instance.PlayerName;
+        m_curPlayerGUID = GameSave.instance.PlayerGUID;
     }
 
     public string CurPlayerName

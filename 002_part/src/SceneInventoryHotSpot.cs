@@ -5,7 +5,7 @@ public class SceneInventoryHotSpot : EZSimpleHotSpot {
 	public Inventory_Items_t[] ItemsList;
 	public TYPE siType = TYPE.Dragger;
 	public ScreenInventoryProxy[] Displays;
-	[NonSerialized]public string objGUID = System.Guid.NewGuid().ToString();
+	public string objGUID = System.Guid.NewGuid().ToString();
 	
 	public GameObject cloneObj = null;
 	public GameObject cloneDisplayObj = null; //clone object for AttachedObject type spots
