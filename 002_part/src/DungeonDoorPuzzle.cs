@@ -16,6 +16,7 @@ public class DungeonDoorPuzzle : MonoBehaviour
 	
 	public void CheckDoorPuzzleWin () 
 	{
+		if (Game.bWon) return;	// the last slider's scroll sends this each frame
 		for (int i = 0; i < Buttons.Length && i < WinSlots.Length; i++) {
 			if (Buttons[i].slotValue != WinSlots[i]){
 				return;

@@ -43,7 +43,7 @@ public class HideItemInfo
 	public void ShowItem()
 	{
 		BoxCollider collider = go.GetComponent<BoxCollider>();
-		if (collider != null)
+		if (collider != null && colliderSize != Utils.vector0)
 		{
 			collider.size = colliderSize;
 		}
