@@ -22,7 +22,7 @@ public class AmbientTests : Chapter
 			music.gameObject.AddComponent<VolumeReader>().VolumeName = "MusicVolume";
 			CH7Music m = music.gameObject.AddComponent<CH7Music>();
 			m.AmbientLoop = ambient; m.FinalLoop = final; m.LevelFader = fader;
-			m.Camera = cam = GameObject.Find("Main Camera").AddComponent<AudioSource>();
+			m.Camera = cam = GameObject.Find("Main Camera").audio;
 			cam.Play();
 			gen = Audio("generator");
 			gen.gameObject.AddComponent<VolumeReader>().VolumeName = "SoundVolume";

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 // A chapter-4 scene as the game's chapter scenes hold it: GameSave, ChapterData with the shipped
-// CSVs, the pause menu, the inventory icons the CSV names, HeadsUpText, UIManager, the cameras
+// CSVs, the pause menu, the inventory icons the CSV names (with their InventoryItem), HeadsUpText, UIManager, the cameras
 // (1 world unit = 1 screen pixel), the inventory bar, LevelMgr with its levels and the LevelFader.
 // Registered as "chapter_04", so Reload() loads it again as the game would. Each object gets a
 // stable objGUID, as a scene file keeps it.
@@ -29,7 +29,7 @@ public abstract class Chapter : Scene
 			chapter.ChapterInventoryCSV = (TextAsset)Resources.Load("Chapter04_Inventory", typeof(TextAsset));
 			Panel("focus_Menu", null, false);
 			GameObject icons = Make("InventoryIcons");
-			foreach (string icon in Icons) Sprite(icon, icons.transform, new Vector3(-500, 0, 5), 60).renderer.enabled = false;
+			foreach (string icon in Icons) Icon(icon, icons.transform, (Inventory_Items_t)Enum.Parse(typeof(Inventory_Items_t), icon));
 			GameObject text = Make("HeadsUpText");
 			hud = text.AddComponent<SpriteText>();
 			text.AddComponent<HeadsUpText>();
@@ -91,9 +91,21 @@ public abstract class Chapter : Scene
 		}
 	}
 
+	// an inventory icon: drawn only while it flies or sits in the bar, no collider (taps reach what lies under it)
+	protected static GameObject Icon(string name, Transform parent, Inventory_Items_t item)
+	{
+		GameObject go = Make(name, parent);
+		go.transform.position = new Vector3(-500, 0, 5);
+		go.AddComponent<Renderer>().meshSize = new Vector3(60, 60, 0);
+		go.renderer.enabled = false;
+		go.AddComponent<InventoryItem>().Item = item;
+		return go;
+	}
+
 	static void Camera(string name)
 	{
 		GameObject go = Make(name);
+		go.AddComponent<AudioSource>();
 		go.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, -10);
 		go.AddComponent<Camera>().orthographicSize = Screen.height / 2;
 	}

@@ -13,8 +13,6 @@ public class GridSwapGames : Chapter
 	// the puzzle's object in its panel; its ActionOnWin adds Done
 	T Puzzle<T>(string name) where T : MonoBehaviour
 	{
-		GameObject cam = GameObject.Find("Main Camera");
-		if (cam.audio == null) cam.AddComponent<AudioSource>();
 		T g = Make(name, Panel(name + "Panel", null, shown).transform).AddComponent<T>();
 		((ActionOnHelper)typeof(T).GetField("ActionOnWin").GetValue(g)).AddState.State = Done;
 		return g;

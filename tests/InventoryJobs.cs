@@ -7,19 +7,10 @@ using E = POINTER_INFO.INPUT_EVENT;
 // Jobs I1–I6: the inventory of the chapter-4 scene, run by taps, drags and the scene's messages.
 public class InventoryJobs : Chapter
 {
-	// the scene's icons carry InventoryItem naming their item and no collider (taps reach what lies under them)
-	static GameObject Icon(GameObject go)
-	{
-		go.AddComponent<InventoryItem>().Item = (T)Enum.Parse(typeof(T), go.name);
-		go.GetComponent<BoxCollider>().size = Vector3.zero;
-		return go;
-	}
-
 	void Play(Action content, params T[] start)
 	{
 		Open(() =>
 		{
-			foreach (string n in Icons) Icon(GameObject.Find(n));
 			inventory.ExistingInventory = start;
 			if (content != null) content();
 		});
@@ -29,7 +20,7 @@ public class InventoryJobs : Chapter
 	void Extra()
 	{
 		chapter.ChapterInventoryCSV = new TextAsset("Chapter04_Inventory", chapter.ChapterInventoryCSV.text + "bluecandle,1,BlueCandle,124,\nfirefly,1,FireflyClose_1,201,\n");
-		foreach (string n in new[] { "BlueCandle", "FireflyClose_1" }) Icon(Sprite(n, null, new Vector3(-500, 0, 5), 60)).renderer.enabled = false;
+		foreach (string n in new[] { "BlueCandle", "FireflyClose_1" }) Icon(n, null, (T)Enum.Parse(typeof(T), n));
 	}
 
 	GameObject Item(string name, T inv, Scene_Items_t si, float x, int level = 0)

@@ -245,8 +245,6 @@ public class MiniGamesMa : MaScene
 	DoorBellPuzzle DoorBell()
 	{
 		inventory.ExistingInventory = new Inventory_Items_t[] { Inventory_Items_t.crowbar, Inventory_Items_t.pipe };
-		foreach (Inventory_Items_t item in inventory.ExistingInventory)
-			GameObject.Find("InventoryIcons/" + item).AddComponent<InventoryItem>().Item = item;
 		DoorBellPuzzle g = Game<DoorBellPuzzle>();
 		g.ActionOnWin.AddState.State = Won;
 		slots = g.Slots = new SceneInventoryHotSpot[] { Piece("slot0").AddComponent<SceneInventoryHotSpot>(), Piece("slot1").AddComponent<SceneInventoryHotSpot>() };

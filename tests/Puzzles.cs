@@ -9,7 +9,6 @@ using Assert = Xunit.Assert;
 public abstract class Puzzles : Chapter
 {
 	protected const States_t WON = States_t.CH4L14_GRATEPUZZLEWIN;
-	static readonly int[] Ids = { 42, 40, 46, 50, 45, 41, 43, 55 };
 	const string Extra = "\nbluecandle,1,bluecandle,124,\nredcandle,1,redcandle,125,\nwhitelens,1,whitelens,200,\nfirefly,2,firefly,201,\nticket,1,ticket,203,";
 	protected Transform board;
 	GameObject skipButton;
@@ -21,17 +20,13 @@ public abstract class Puzzles : Chapter
 		Open(() =>
 		{
 			Transform icons = GameObject.Find("InventoryIcons").transform;
-			for (int i = 0; i < Icons.Length; i++) GameObject.Find(Icons[i]).AddComponent<InventoryItem>().Item = (Inventory_Items_t)Ids[i];
 			foreach (string row in Extra.Substring(1).Split('\n'))
 			{
 				string[] f = row.Split(',');
-				GameObject icon = Sprite(f[0], icons, new Vector3(-500, 0, 5), 60);
-				icon.renderer.enabled = false;
-				icon.AddComponent<InventoryItem>().Item = (Inventory_Items_t)int.Parse(f[3]);
+				Icon(f[0], icons, (Inventory_Items_t)int.Parse(f[3]));
 			}
 			chapter.ChapterInventoryCSV = new TextAsset("Puzzles_Inventory", chapter.ChapterInventoryCSV.text.TrimEnd() + Extra);
 			inventory.ExistingInventory = held;
-			GameObject.Find("Main Camera").AddComponent<AudioSource>();
 			skipButton = Sprite("SkipButton", null, new Vector3(980, 700, 0), 40);
 			SkipButton skip = skipButton.AddComponent<SkipButton>();
 			skip.theHotSpot = skipButton.AddComponent<EZSimpleHotSpot>();
