@@ -26,6 +26,7 @@ public class McPuzzles : Puzzles
 	{
 		AlterGameScript g = board.gameObject.AddComponent<AlterGameScript>();
 		g.wins = new[] { I.crowbar, I.wrench };
+		g.objGUID = "guid-altar";
 		g.alters = new[] { Slot("a0", 300, g.wins), Slot("a1", 500, g.wins) };
 		foreach (SceneInventoryHotSpot s in g.alters) Send(s.InvDropAction, g, "CheckAlterGameWin");
 		g.ActionOnWin.AddState.State = WON;
@@ -219,6 +220,7 @@ public class McPuzzles : Puzzles
 		Drop(1, g.alters[1]);
 		Assert.Equal(SceneInventoryHotSpot.TYPE.None, g.alters[1].siType);
 		Saved();
+		Assert.Equal(SceneInventoryHotSpot.TYPE.None, Game<AlterGameScript>().alters[0].siType);
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ public class AlterGameScript : MonoBehaviour {
 	public Inventory_Items_t[] wins;
 	public ActionOnHelper ActionOnWin;
 	public MiniGame Game;
-	[NonSerialized]public string objGUID = System.Guid.NewGuid().ToString();
+	public string objGUID = System.Guid.NewGuid().ToString();
 	public States_t[] RemoveStates;
 	
 	private bool bCheckWin = false;
