@@ -13,8 +13,6 @@ public class UIManager : MonoBehaviour
 	public delegate bool PointerInfoPreDelegate(POINTER_INFO ptr);
 
 	public POINTER_TYPE pointerType = POINTER_TYPE.TOUCHPAD;
-	// the camera the pointer is cast through; Camera.main when unset, screen = world when there is none
-	public Camera rayCamera;
 
 	static UIManager s_instance;
 	readonly SortedDictionary<int, PointerInfoPreDelegate> preListeners = new SortedDictionary<int, PointerInfoPreDelegate>();
@@ -96,7 +94,8 @@ public class UIManager : MonoBehaviour
 
 	Vector3 WorldPoint(Vector3 screenPos)
 	{
-		Camera cam = rayCamera != null ? rayCamera : Camera.main;
+		// cast through the main camera; screen = world when there is none
+		Camera cam = Camera.main;
 		return cam == null ? screenPos : cam.ScreenToWorldPoint(screenPos);
 	}
 

@@ -35,10 +35,6 @@ namespace UnityEngine
 		{
 			if (propertyName == "_Color") color = c; else properties[propertyName] = c;
 		}
-		public Color GetColor(string propertyName)
-		{
-			return propertyName == "_Color" ? color : (properties.ContainsKey(propertyName) ? (Color)properties[propertyName] : Color.white);
-		}
 		public void SetTextureOffset(string propertyName, Vector2 offset)
 		{
 			if (propertyName == "_MainTex") mainTextureOffset = offset; else properties[propertyName] = offset;
@@ -157,13 +153,6 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * orthographicSize * aspect,
 				c.y + (p.y / Screen.height * 2 - 1) * orthographicSize, c.z + p.z);
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 w)
-		{
-			Vector3 c = transform.position;
-			return new Vector3(((w.x - c.x) / (orthographicSize * aspect) + 1) / 2 * Screen.width,
-				((w.y - c.y) / orthographicSize + 1) / 2 * Screen.height, w.z - c.z);
 		}
 
 		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }

@@ -108,7 +108,6 @@ namespace UnityEngine
 			if (o != null)
 			{
 				Object m;
-				if (o is Material) return o;
 				return map.TryGetValue(o, out m) ? m : o;
 			}
 			Type t = v.GetType();

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
@@ -52,7 +51,6 @@ namespace UnityEngine
 	public struct Quaternion
 	{
 		public Vector3 eulerAngles;
-		public static Quaternion identity { get { return new Quaternion(); } }
 		public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = new Vector3(Wrap(euler.x), Wrap(euler.y), Wrap(euler.z)) }; }
 		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
 		internal static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a; }
