@@ -201,6 +201,14 @@ public class ChapterCore : Chapter
 		passage.Hide(false);
 		Tap(door);
 		Assert.False(passage.Visible);
+		// an open door held shut by NotANY shows that condition's string, not a RequiredANY one's
+		door.EnabledWhen.RequiredANY = Conds(Cond(States_t.NONE, StringAction_t.cond0, Inventory_Items_t.crowbar), Cond(States_t.CH4L13_COMPACTIVATED, StringAction_t.cond0));
+		door.EnabledWhen.NotALL = Conds();
+		door.EnabledWhen.NotANY = Conds(Cond(States_t.CH4L15_VENTON, StringAction_t.cond2));
+		chapter.AddState(States_t.CH4L13_COMPACTIVATED);
+		chapter.AddState(States_t.CH4L15_VENTON);
+		Tap(door);
+		Assert.Equal("The door is already open.", Shown);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -544,6 +552,7 @@ public class ChapterCore : Chapter
 		PlayerPrefs.SetInt("skipused", 1);
 		OpenModes(PlayMode.TimeMode, "chapter04Achievement");
 		OpenFeint.unlocked.Clear();
+		Engine.Frame(80); // the level starts later than its 70 s allow from the game's start
 		Reload();
 		Assert.Equal(new[] { 1200042, 1199962 }, OpenFeint.unlocked);
 		PlayerPrefs.SetInt("gameversion", 9);

@@ -13,7 +13,7 @@ public class ServicesTests : Title
 		Assert.True(OpenFeint.initialized);
 		Assert.True(Shown("OpenFeintButton"));
 		Assert.Equal("web:  | http://www.support.example/help/index.html?rn=1801", After("lorvozaShowSupport"));
-		Assert.Contains("@support.example | More Games | Get 2 Free Games", After("lorvozaMoreGames"));
+		Assert.StartsWith("email: vzwandroid.dgb@support.example | More Games | Get 2 Free Games", After("lorvozaMoreGames"));
 		Assert.Equal("email:  | Nightmare Adventures | Try this game!", After("tellAFriend"));
 		Assert.StartsWith("email:  | iSplash Newsletter", After("bfgiSplash"));
 		Press("functionNotThere");

@@ -204,11 +204,11 @@ public class ConditionHelper
         {
             for (int i = 0; i < cond.Length; i++)
             {
+                failPrec = cond[i]; ;
                 if (CheckCondition(cond[i]))
                 {
                     return true;
                 }
-                failPrec = cond[i]; ;
             }
         }
         return cond.Length == 0;

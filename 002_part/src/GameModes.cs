@@ -27,6 +27,7 @@ public class GameModes : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        LevelStartTime = (int)Time.time;
 		if (checkForRewards != "empty")
 		{
 			gameObject.SendMessage(checkForRewards);
@@ -63,7 +64,6 @@ public class GameModes : MonoBehaviour
 		}
 
         LoadedLevel = Application.loadedLevel;
-        LevelStartTime = (int)Time.time;
     }
 	
     string PrintTimer()

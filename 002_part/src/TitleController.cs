@@ -1023,7 +1023,7 @@ public class TitleController : MonoBehaviour
 
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            if (PlayerPrefs.GetInt("gamversion") == 4 || PlayerPrefs.GetInt("gameversion") == 5)
+            if (PlayerPrefs.GetInt("gameversion") == 4 || PlayerPrefs.GetInt("gameversion") == 5)
             {
                 EtceteraAndroid.showEmailComposer("vzwandroid.dgb@support.example", "More Games", "Get 2 Free Games for your PC or Mac from DalriVel. A $20 value!<br/> We'll reply to this email with the coupon codes you need to unlock your free games. <br/>By sending this email, you agree to receive a DalriVel newsletter. We respect your privacy, and will never share your information. Please read our privacy policy at http://www.support.example/company/privacy.html<br/> "+curUDID, true);
 			}
