@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// S2: ambient sound, music and animation in a chapter scene; the result is what the scripts set.
+// Ambient sound, music and animation in a chapter scene; the result is what the scripts set.
 public class AmbientTests : Chapter
 {
 	static AudioSource Audio(string name) { return Make(name).AddComponent<AudioSource>(); }

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Chapter core, jobs C1–C9 (shared/JOBS.md), run in the chapter-4 scene of Chapter.cs.
+// The chapter core: strings, states, conditions, levels, zoom, pause, saves, modes and timer, run in the chapter-4 scene of Chapter.cs.
 public class ChapterCore : Chapter
 {
 	// a hotspot in level 0, as the scene holds one

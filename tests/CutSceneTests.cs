@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// S1: a cut-scene scene: GameSave, HeadsUpText, three panels (ShowHide + CutScene; Quinn and Kiera
+// A cut-scene scene: GameSave, HeadsUpText, three panels (ShowHide + CutScene; Quinn and Kiera
 // in the first), the button bar, the load screen (its fade-in reflected to the CutSceneController).
 public class CutSceneTests : Scene
 {

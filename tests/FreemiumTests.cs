@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// S4: the end of chapter 2 (chapter_02a) with FreemiumCheck and the stores' callback objects.
+// The end of chapter 2 (chapter_02a) with FreemiumCheck and the stores' callback objects.
 public class FreemiumTests : Scene
 {
 	FreemiumCheck check;

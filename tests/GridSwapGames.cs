@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using E = POINTER_INFO.INPUT_EVENT;
 
-// Mini-games Mb (grid and swap puzzles): each built as its scene holds it, in its own panel (a ShowHide
+// The grid and swap mini-games: each built as its scene holds it, in its own panel (a ShowHide
 // with MiniGameAware), played through UIManager taps/drags on its pieces or its buttons' messages.
 public class GridSwapGames : Chapter
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using S = Scene_Items_t;
 
-// H1–H4: the hint and skip buttons as the interface holds them, the levels' hints, the PDA camera.
+// The hint and skip buttons as the interface holds them, the levels' hints, the PDA camera.
 public class Help : Chapter
 {
 	GameObject hintBtn, skipBtn;

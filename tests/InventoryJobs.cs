@@ -4,7 +4,7 @@ using Xunit;
 using T = Inventory_Items_t;
 using E = POINTER_INFO.INPUT_EVENT;
 
-// Jobs I1–I6: the inventory of the chapter-4 scene, run by taps, drags and the scene's messages.
+// The inventory of the chapter-4 scene, run by taps, drags and the scene's messages.
 public class InventoryJobs : Chapter
 {
 	void Play(Action content, params T[] start)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// T7 LevelLoader's loads with the localized progress text and the beaten-game count; T9 sideLoader.
+// LevelLoader's loads with the localized progress text and the beaten-game count; sideLoader.
 public class LoaderTests : Title
 {
 	[Fact]

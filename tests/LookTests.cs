@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// S3: what the title's look scripts set per language and device (device facts put back after).
+// What the title's look scripts set per language and device (device facts put back after).
 public class LookTests : Scene, System.IDisposable
 {
 	GameObject select, mode, options, splash, click, rate;
@@ -82,7 +82,7 @@ public class LookTests : Scene, System.IDisposable
 	}
 }
 
-// S3 in a chapter: the word puzzle's background level and its German answers.
+// In a chapter: the word puzzle's background level and its German answers.
 public class WordLookTests : Chapter
 {
 	[Fact]

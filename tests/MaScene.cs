@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// The Ma puzzles as their scenes hold them: the game in its shown focus panel in level 0, its
+// The scroll, toggle and rotator puzzles as their scenes hold them: the game in its shown focus panel in level 0, its
 // pieces in a row (or on rings) inside the panel, hotspot buttons that send the game's messages,
 // and the skip button the MiniGame hands the game to.
 public abstract class MaScene : Chapter
@@ -32,7 +32,7 @@ public abstract class MaScene : Chapter
 	protected T Game<T>() where T : MonoBehaviour
 	{
 		// a hidden panel stands at the root: a hidden one inside the (hidden at wake) level loses its
-		// pieces' collider sizes to the level's memento (see the report)
+		// pieces' collider sizes to the level's memento
 		panel = Panel("focus_" + typeof(T).Name, shown ? levels[0].transform : null, shown).transform;
 		return Make(typeof(T).Name, panel).AddComponent<T>();
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using I = Inventory_Items_t;
 
-// Issue 11: the item-placing mini-games, solved with items dragged from the inventory bar.
+// The item-placing mini-games, solved with items dragged from the inventory bar.
 public class McPuzzles : Puzzles
 {
 	SceneInventoryHotSpot Slot(string name, float x, params I[] wants)

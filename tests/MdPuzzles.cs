@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: the button and slider mini-games, solved with taps on their buttons.
+// The button and slider mini-games, solved with taps on their buttons.
 public class MdPuzzles : Puzzles
 {
 	static readonly int[] Sudoku = { 1, 2, 3, 0, 3, 0, 1, 2, 0, 1, 2, 3, 2, 3, 0, 1 };

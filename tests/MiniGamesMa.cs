@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Ma mini-games: scroll, toggle and rotator puzzles, solved by taps on their pieces.
+// The scroll, toggle and rotator puzzles, solved by taps on their pieces.
 public class MiniGamesMa : MaScene
 {
 	ScrollList[] scrolls;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// T8 options: volume steps, clamped, indicator and VolumeReader; handedness.
+// Options: volume steps, clamped, indicator and VolumeReader; handedness.
 public class OptionsTests : Title
 {
 	static float Indicator(string name) { return GameObject.Find(name).transform.localPosition.x; }

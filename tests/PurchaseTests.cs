@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// T4 buying the full game per version; the stores answer unpaid, success only by the test's own call.
+// Buying the full game per version; the stores answer unpaid, success only by the test's own call.
 public class PurchaseTests : Title
 {
 	// The title start marks the game upgraded (checkUpgradeStatus, the code's own choice): undo it so

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Assert = Xunit.Assert;
 
-// Set-up shared by the mini-game tests (issues 11, 12): the chapter scene whose inventory icons hold
+// Set-up shared by the item-placing and button mini-game tests: the chapter scene whose inventory icons hold
 // their InventoryItem as the scenes' icon objects do (with icons for other chapters' puzzle items),
 // the skip button, a main camera that plays sounds, and the puzzle's panel under the first level.
 public abstract class Puzzles : Chapter

@@ -1,7 +1,8 @@
+using System;
 using UnityEngine;
 using Xunit;
 
-// T6 support, more games, tell a friend, rating, newsletter and OpenFeint per version, language, network.
+// Support, more games, tell a friend, rating, newsletter and OpenFeint per version, language, network.
 public class ServicesTests : Title
 {
 	string After(string message) { EtceteraAndroid.shown = null; Press(message); return EtceteraAndroid.shown; }
@@ -60,6 +61,21 @@ public class ServicesTests : Title
 		Boot(TitleController.Version.Android_Full);
 		Assert.StartsWith("email: vzwandroid.dgb@support.example | More Games", After("lorvozaMoreGames"));
 		Assert.False(LORVOZA.ratingShown);
+		Assert.Empty(Engine.errors);
+	}
+
+	// the ads and analytics test screen: each of its buttons clicked once, then a label it has not
+	[Fact]
+	public void TheAdsTestScreenAsksLorvozaForWhatEachButtonSays()
+	{
+		Engine.Build(() => Make("LORVOZATest").AddComponent<LORVOZATest>());
+		Func<string, string> click = label => { GUI.clicked = label; Engine.OnGUI(); return (LORVOZA.adsRunning ? "ads " : "") + (LORVOZA.ratingShown ? "rating " : "") + string.Join(", ", LORVOZA.events); };
+		Assert.Equal("ads ", click("Start Ads"));
+		Assert.Equal("", click("Stop Ads"));
+		Assert.Equal("rating ", click("Rate"));
+		Assert.Equal("rating test_event", click("Event"));
+		Assert.Equal("rating test_event, test_event_params key1=val1 key2=val2", click("EventParms"));
+		Assert.Equal("rating test_event, test_event_params key1=val1 key2=val2", click("Quit"));
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// T2 player profiles, T3 game modes, T5 cheats on the title screen.
+// Player profiles, game modes and cheats on the title screen.
 public class TitleTests : Title
 {
 	[Fact]
@@ -55,7 +55,9 @@ public class TitleTests : Title
 	[Fact]
 	public void AModeWithoutAProfileGoesToThePlayerScreenAndOkComesBackToIt()
 	{
+		Application.systemLanguage = SystemLanguage.German;
 		Boot();
+		Assert.Equal("Lege ein neues Profil an", Current);
 		Press("onTimedClick");
 		Assert.True(Shown("playerSelect"));
 		Assert.True(Shown("titleController"));
@@ -66,17 +68,6 @@ public class TitleTests : Title
 		Assert.Equal(PlayMode.TimeMode, GameSave.GamePlayMode);
 		Assert.Equal("timed", GameSave.instance.PlayerModePrefix);
 		Assert.Empty(Engine.errors);
-	}
-
-	[Fact]
-	public void GermanNoProfileTextIsKnownToo()
-	{
-		Application.systemLanguage = SystemLanguage.German;
-		Boot();
-		Assert.Equal("Lege ein neues Profil an", Current);
-		Press("onHardClick");
-		Assert.True(Shown("playerSelect"));
-		Assert.True(Shown("titleController"));
 	}
 
 	[Fact]

@@ -27,8 +27,6 @@ public static class IABAndroidManager
 	// for a test's own call only
 	public static void RaiseBillingSupported(bool isSupported) { if (billingSupportedEvent != null) billingSupportedEvent(isSupported); }
 	public static void RaisePurchaseSucceeded(string productId) { if (purchaseSucceededEvent != null) purchaseSucceededEvent(productId); }
-	public static void RaiseTransactionsRestored() { if (transactionsRestoredEvent != null) transactionsRestoredEvent(); }
-	public static void RaiseTransactionRestoreFailed(string error) { if (transactionRestoreFailedEvent != null) transactionRestoreFailedEvent(error); }
 }
 
 public static class VCast

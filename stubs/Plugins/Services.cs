@@ -44,5 +44,9 @@ public static class LORVOZA
 	public static void StopAds() { adsRunning = false; }
 	public static void ShowRating() { ratingShown = true; Debug.Log("[LORVOZA] rating prompt"); }
 	public static void ReportEvent(string eventName) { events.Add(eventName); }
-	public static void ReportEventWithParams(string eventName, Dictionary<string, string> parameters) { events.Add(eventName); }
+	public static void ReportEventWithParams(string eventName, Dictionary<string, string> parameters)
+	{
+		foreach (KeyValuePair<string, string> p in parameters) eventName += " " + p.Key + "=" + p.Value;
+		events.Add(eventName);
+	}
 }

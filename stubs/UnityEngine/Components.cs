@@ -58,8 +58,6 @@ namespace UnityEngine
 		// the size of the drawn quad in its own space, for bounds
 		public Vector3 meshSize = new Vector3(1, 1, 0);
 
-		public Material sharedMaterial { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
-
 		// As in Unity, the first access gives this renderer its own copy of its materials.
 		public Material[] materials
 		{

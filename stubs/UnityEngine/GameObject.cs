@@ -12,8 +12,6 @@ namespace UnityEngine
 		bool m_active = true;
 		Transform m_transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;

@@ -77,7 +77,4 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

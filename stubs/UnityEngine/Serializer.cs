@@ -13,7 +13,7 @@ namespace UnityEngine
 		const int MaxDepth = 7;
 		static readonly Dictionary<Type, FieldInfo[]> s_fields = new Dictionary<Type, FieldInfo[]>();
 
-		// Public or [SerializeField] instance fields of a serializable type, declared by the script
+		// Public instance fields of a serializable type, declared by the script
 		// (for engine components: all their fields).
 		static FieldInfo[] Fields(Type type)
 		{
@@ -26,7 +26,7 @@ namespace UnityEngine
 				{
 					if (engine) { list.Add(f); continue; }
 					if (f.IsNotSerialized || f.IsInitOnly) continue;
-					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+					if (!f.IsPublic) continue;
 					if (Serializable(f.FieldType)) list.Add(f);
 				}
 			s_fields[type] = result = list.ToArray();
