@@ -6,9 +6,10 @@ public class BootTests : Scene
 	[Fact]
 	public void QuickLoaderBootsTheTitleAndSceneMergerAddsTheInterface()
 	{
-		bool titleBuilt = false, interfaceBuilt = false;
+		bool titleBuilt = false;
+		int interfaceBuilt = 0;
 		Engine.RegisterScene("title", () => { titleBuilt = true; Make("sceneController").AddComponent<SceneMerger>(); });
-		Engine.RegisterScene("interfaceElements", () => { interfaceBuilt = true; });
+		Engine.RegisterScene("interfaceElements", () => { interfaceBuilt++; });
 		Engine.Build(() => Make("boot").AddComponent<quickLoader>());
 
 		Engine.Frame();
@@ -16,8 +17,8 @@ public class BootTests : Scene
 		Assert.Equal("title", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("boot"));
 
-		Engine.Frame();
-		Assert.True(interfaceBuilt);
+		Engine.Frames(3);
+		Assert.Equal(1, interfaceBuilt);
 		Assert.Equal("title", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("sceneController"));
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 public class SceneMerger : MonoBehaviour
 {
 	public SceneMerger() {}
-	public virtual void Update()
+	public virtual void Start()
 	{
 		Application.LoadLevelAdditive("interfaceElements");
 	}
