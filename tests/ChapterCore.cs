@@ -35,7 +35,8 @@ public class ChapterCore : Chapter
 		Tap(door);
 		Assert.Equal("A heavy iron door.", Shown);
 		Tap(door);
-		Assert.Equal("A heavy iron door.", Shown);
+		Assert.Equal("It is rusted shut.", Shown);
+		HeadsUpText.instance.ClearText();
 		Tap(door);
 		Assert.Equal("It is rusted shut.", Shown);
 		Assert.Empty(Engine.errors);
@@ -413,6 +414,7 @@ public class ChapterCore : Chapter
 			lid.objGUID = "lid";
 			lid.Persist = true;
 			lid.HotSpots = new[] { rim };
+			lid.gameObject.AddComponent<ParticleEmitter>();   // a lid that sparkles while it is dragged
 			EZSimpleHotSpot grip = lid.gameObject.AddComponent<EZSimpleHotSpot>();
 			grip.Type = POINTER_INFO.INPUT_EVENT.PRESS;
 			grip.ActionsOnClick.reflectTo = lid;

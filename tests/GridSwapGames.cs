@@ -212,8 +212,10 @@ public class GridSwapGames : Chapter
 		Assert.Equal(3, ui.Hit(Cell(0, 0)).GetComponent<TileMoverHotSpot>().Position.Layer);
 		Cell("05");
 		NotWon(g);
-		string m = "032204231032153320412542355045505455";
+		string m = "42410142024200020301230010235023035004500403105011041310110105112511130105132513052514052005400514401502151455155514215522555255225201220222212201213121310132313231243224323332332434243433353335330135433444344401434454435444455445430145";
 		for (int i = 0; i < m.Length; i += 2) Cell(m.Substring(i, 2));
+		NotWon(g);   // each stack is as high as it should be, but (0,1) and (0,2) hold each other's colour
+		foreach (string c in new[] { "01", "04", "02", "01", "04", "02" }) Cell(c);
 		Won(g);
 	}
 

@@ -163,7 +163,8 @@ public class McPuzzles : Puzzles
 			GameObject ring = Sprite("ring" + i, g.ColorRings.transform, new Vector3(250 + 150 * i, 500, 0), 80);
 			r[i] = ring.AddComponent<Rotator>();
 			r[i].NumSteps = 4 * (i + 1);
-			r[i].Final = new Vector3(0, 0, 360);
+			r[i].Final = new Vector3(0, 0, i == 0 ? 718 : 360);   // the top ring rests 2 degrees short of upright
+			if (i == 0) ring.transform.localEulerAngles = new Vector3(0, 0, -2);
 			r[i].Loop = true;
 			Send(r[i].ActionsAfter, g, "CheckGame");
 			ring.AddComponent<EZSimpleHotSpot>().ActionsOnClick.RotateObjects = new[] { r[i] };
@@ -334,7 +335,7 @@ public class McPuzzles : Puzzles
 		foreach (Rotator r in new[] { g.Ring1, g.Ring2, g.Ring3 })
 		{
 			Assert.False(Won());
-			for (int k = 0; k < 12 && r.currentStep % r.NumSteps != 0; k++) Tap(r);
+			do Tap(r); while (r.currentStep % r.NumSteps != 0);
 		}
 		string[] colours = { "Green", "Yellow", "Blue", "Purple" };
 		for (int i = 0; i < 4; i++) Assert.Equal(g.LightLED[i].transform.position, GameObject.Find(colours[i] + "(Clone)").transform.position);

@@ -291,6 +291,7 @@ public class MiniGamesMa : MaScene
 		c.SupportsSkip = false;
 		c.duration = 0.2f;
 		c.ActionAtStep = at;
+		c.objGUID = "clock" + at;
 		c.Action.AddState.State = sets;
 		EZSimpleHotSpot h = go.AddComponent<EZSimpleHotSpot>();
 		h.ActionsOnClick.reflectTo = c;
@@ -320,6 +321,16 @@ public class MiniGamesMa : MaScene
 		Taps(clocks[0], clocks[0], clocks[0], clocks[0], clocks[0], clocks[0], clocks[0], clocks[0], clocks[0], clocks[0], clocks[0], open);
 		Assert.True(chapter.HasState(HourSet) && chapter.HasState(MinuteSet));
 		Assert.True(chapter.HasState(Won));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void SafeGame_SkippedHandsStayAtTheTimeAfterAReload()
+	{
+		OpenMa(() => Safe());
+		skip.Game.SendMessage("Skip");
+		Reload();
+		Assert.Equal(new[] { 60.0, 90.0 }, Array.ConvertAll(clocks, c => Math.Round(c.transform.localEulerAngles.z, 3)));
 		Assert.Empty(Engine.errors);
 	}
 

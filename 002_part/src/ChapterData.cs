@@ -403,7 +403,7 @@ public class ChapterData : MonoBehaviour {
 				{
 					HeadsUpText.instance.ShowText(info.clickOnce);
 				}
-				if(info.lookCount > 1 && info.clickTwice != null && info.clickTwice.Length > 0)
+				if(info.lookCount >= 1 && info.clickTwice != null && info.clickTwice.Length > 0)
 				{
 					HeadsUpText.instance.ShowText(info.clickTwice);
 				}

@@ -76,6 +76,7 @@ public class ClockRotator : MonoBehaviour
         Vector3 rot = new Vector3(0, 0, 0);
         rot += (currentStep*Angle);
         this.gameObject.transform.localRotation = Quaternion.Euler(rot);
+        GameSave.SetChapterInt(objGUID, currentStep);
 
         if (Action != null)
         {
@@ -109,7 +110,7 @@ public class ClockRotator : MonoBehaviour
 				{ 
                     Action.RunAction();
 				}
-                else
+                else if (Action != null)
                 {
                     Action.Revert();                    
                 }

@@ -19,7 +19,7 @@ public class FadeOutIn
 			Color endAlpha = new Color( startAlpha.r, startAlpha.g, startAlpha.b, minAlpha);
 
             m_fader = new FadeHelper ( go.renderer, startAlpha, endAlpha);
-            m_fader.StartFade(m_inDur, false);
+            m_fader.StartFade(m_outDur, false);
 		}
 	}
 
@@ -46,7 +46,8 @@ public class FadeOutIn
 
     public void KillFade()
     {
-        m_fader.ForceShowHide(true);
+        if (m_fader != null)
+            m_fader.ForceShowHide(true);
     }
 }
 

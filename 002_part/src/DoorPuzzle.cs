@@ -169,7 +169,7 @@ public class DoorPuzzle : MonoBehaviour {
 		
 		Debug.Log ("Test Ring " + ring.gameObject.name + " " + angle);
 		
-		return (angle >= -5 && angle <= 5);
+		return (angle >= -5 && angle <= 5) || angle >= 355;
 	}
 	
 	private void SetRingColor (int idx, GameObject pos, RingColor.RColor_t r3, RingColor.RColor_t r2, RingColor.RColor_t r1)

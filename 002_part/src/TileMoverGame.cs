@@ -79,7 +79,7 @@ public class TileMoverGame : MonoBehaviour
 
             foreach (var position in Wins){
 
-                if (piece.Position.Row == position.Row && piece.Position.Column == position.Column) {
+                if (piece.Position.Row == position.Row && piece.Position.Column == position.Column && piece.Position.type == position.type) {
                     position.workingCount++;
                 }
             }
