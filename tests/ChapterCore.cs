@@ -472,6 +472,28 @@ public class ChapterCore : Chapter
 		Assert.Empty(Engine.errors);
 	}
 
+	[Fact]
+	public void C7_ATogglingMoverThatStartsWhereItStandsGoesBackOnTheSecondTap()
+	{
+		EZSimpleHotSpot lever = null;
+		Mover plank = null;
+		Open(() =>
+		{
+			plank = Make("plank", levels[0].transform).AddComponent<Mover>();
+			plank.position = new Vector3(600, 300, 0);
+			plank.Toggle = plank.UseCurrentPosAsStartPos = true;
+			plank.ActionsAfter.AddState.State = States_t.CH4L15_VENTON;
+			lever = Spot("lever", Scene_Items_t.NONE, 100);
+			lever.ActionsOnClick.MoveObjects = new[] { plank };
+		});
+		Tap(lever);
+		Assert.True(chapter.HasState(States_t.CH4L15_VENTON));
+		Tap(lever);
+		Assert.Equal(Vector3.zero, plank.transform.localPosition);
+		Assert.False(chapter.HasState(States_t.CH4L15_VENTON));
+		Assert.Empty(Engine.errors);
+	}
+
 	GameModes modes;
 	SpriteText timer;
 
@@ -564,6 +586,12 @@ public class ChapterCore : Chapter
 		OpenFeint.unlocked.Clear();
 		Reload();
 		Assert.Equal(new[] { 1200572, 1200492 }, OpenFeint.unlocked);
+		PlayerPrefs.SetInt("gameversion", 4);
+		PlayerPrefs.SetInt("skipused", 1);
+		OpenModes(PlayMode.HardMode, "chapter01Achievement");
+		OpenFeint.unlocked.Clear();
+		Reload();
+		Assert.Equal(new[] { 1200172 }, OpenFeint.unlocked);
 		Assert.Empty(Engine.errors);
 	}
 
@@ -576,6 +604,7 @@ public class ChapterCore : Chapter
 		string ann = save.PlayerGUID;
 		chapter.AddState(a);
 		save.AddPlayer("Bob", true);
+		string bob = save.PlayerGUID;
 		Reload();
 		Assert.Equal("Bob", PlayerMgr.instance.CurPlayerName);
 		Assert.Equal(save.PlayerGUID, PlayerMgr.instance.CurPlayerGUID);
@@ -592,6 +621,11 @@ public class ChapterCore : Chapter
 		Reload();
 		Assert.Equal(2, save.PlayerGameCount);
 		Assert.False(chapter.HasState(a));
+		save.SetCurrentPlayer(bob);   // still in his first game
+		chapter.AddState(a);
+		Reload();
+		Assert.True(chapter.HasState(a));
+		save.SetCurrentPlayer(ann);
 		chapter.AddState(a);
 		save.NewGameForPlayer();
 		Reload();

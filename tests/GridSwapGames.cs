@@ -440,6 +440,17 @@ public class GridSwapGames : Chapter
 		Won(g);
 	}
 
+	[Fact]
+	public void Fountain_ADragNotWestwardAtEightGoesToTheNearerSlot()
+	{
+		FountainPuzzle g = null;
+		Open(() => g = Fountain());
+		foreach (int k in new[] { 4, 5, 6, 7 }) Drag(k, k == 4 ? 13 : k - 1);   // the ring's spot 7 is free
+		ui.Drag(Spot(8), Spot(8) + new Vector3(10, -20, 0));   // down and to the right: toward 7, away from the eight o'clock slot
+		Engine.Frames(4);
+		Assert.Equal(7, g.PuzzlePiecesUnordered[8].position);
+	}
+
 	GridTrackElement Track(GridTrackGame g, float x, bool h)
 	{
 		GridTrackElement e = S(h ? "h" : "v", g, x, 384, 40).AddComponent<GridTrackElement>();

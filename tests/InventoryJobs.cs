@@ -233,16 +233,18 @@ public class InventoryJobs : Chapter
 			snap.SnapTo = Make("snappoint", pipe.transform);
 			snap.SnapTo.transform.position = new Vector3(720, 410, -1);
 			snap.ActionOnDrop.AddState.State = States_t.CH4L13_VALVEACTIVATED;
-			d.HotSpots = new[] { pipe, Sprite("bucket", levels[0].transform, new Vector3(500, 600, 0), 100) };
+			GameObject bucket = Sprite("bucket", levels[0].transform, new Vector3(500, 600, 0), 100);
+			bucket.GetComponent<BoxCollider>().center = new Vector3(0, 80, 0);   // its box stands above it, round the handle
+			d.HotSpots = new[] { pipe, bucket };
 			d.NotifyObj = Make("notified");
 			heard = d.NotifyObj.AddComponent<Heard>();
 			d.MethodName = "OnDropped";
 		});
 		Drag(Pos("valve"), new Vector3(300, 700, 0));
 		Assert.Equal(new Vector3(300, 400, 0), Pos("valve"));
-		Drag(Pos("valve"), Pos("bucket"));
+		Drag(Pos("valve"), Pos("bucket") + new Vector3(0, 100, 0));
 		Assert.Equal("bucket", heard.got.droppedOn.name);
-		Assert.Equal(new Vector2(500, 600), (Vector2)Pos("valve"));
+		Assert.Equal(new Vector2(500, 700), (Vector2)Pos("valve"));
 		Drag(Pos("valve"), Pos("pipeend"));
 		Assert.Equal(new Vector3(720, 410, -1), Pos("valve"));
 		Assert.True(chapter.HasState(States_t.CH4L13_VALVEACTIVATED));

@@ -196,6 +196,7 @@ public class MdPuzzles : Puzzles
 		Engine.Frames(5);
 		Assert.False(Won());
 		Tap(GameObject.Find("ring4"));
+		foreach (GameObject gem in board.GetComponent<FinalPuzzleGame>()._Gems4) Assert.Same(GameObject.Find("ring4").transform, gem.transform.parent);
 		Saved();
 	}
 

@@ -95,6 +95,22 @@ public class TitleTests : Title
 	}
 
 	[Fact]
+	public void ATimedGameStartsAfreshWithNothingKeptFromTheScenesOfTheLastOne()
+	{
+		Boot();
+		AddPlayer("Ann");
+		Press("onTimedClick");
+		GameSave.SetChapterInt("door", 1);
+		Press("loadTitle");
+		GameSave.SetChapterInt("lock", 1);
+		Press("loadTitle");
+		Press("onTimedClick");
+		Assert.Equal(0, GameSave.GetChapterInt("door", 0));
+		Assert.Equal(0, GameSave.GetChapterInt("lock", 0));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void TimedAndHardWithoutTheUpgradeShowTheUpgradeScreen()
 	{
 		Boot();

@@ -193,10 +193,10 @@ public class FinalPuzzleGame : MonoBehaviour
 	{
 		FinalizeBez();
 		
-		_Gems4[0].transform.parent = _GemsGroup3.transform;
-		_Gems4[1].transform.parent = _GemsGroup3.transform;
-		_Gems4[2].transform.parent = _GemsGroup3.transform;
-		_Gems4[3].transform.parent = _GemsGroup3.transform;
+		_Gems4[0].transform.parent = _GemsGroup4.transform;
+		_Gems4[1].transform.parent = _GemsGroup4.transform;
+		_Gems4[2].transform.parent = _GemsGroup4.transform;
+		_Gems4[3].transform.parent = _GemsGroup4.transform;
 		
 		RunBezier(_GemsGroup4,_Gems4);
 		RotateList(_Gems4);

@@ -32,7 +32,7 @@ public class FountainPuzzle : MonoBehaviour
             Pts[fp.position] = fp.gameObject.transform.localPosition;
         }
 
-        for (int i = 12; i < 14; ++i)
+        for (int i = 12; i < 15; ++i)
         {
             Pts[i] = ExtraSlots[i - 12].gameObject.transform.localPosition;
         }

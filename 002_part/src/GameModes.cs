@@ -93,7 +93,7 @@ public class GameModes : MonoBehaviour
                 Timer.gameObject.GetComponent<GroupFader>().FadeOut();
             }
 			
-            if (Timer != null && Timer.gameObject.GetComponent<GroupFader>().bFadeLoop && flashCount == 3)
+            if (Timer != null && Timer.gameObject.GetComponent<GroupFader>().bFadeLoop && flashCount == 3 && TimeRemaining() > 15)
             {
                 Timer.gameObject.GetComponent<GroupFader>().bFadeLoop = false;
                 Timer.gameObject.GetComponent<ShowHide>().Show(true, true);
@@ -248,7 +248,7 @@ public class GameModes : MonoBehaviour
             }
             if (GameSave.GamePlayMode == PlayMode.HardMode)
             {
-                OpenFeint.UnlockAchievement(1200092);
+                OpenFeint.UnlockAchievement(1200172);
             }
         }
         if (PlayerPrefs.GetInt("gameversion") == 5 || PlayerPrefs.GetInt("gameversion") == 7 || PlayerPrefs.GetInt("gameversion") == 9 || PlayerPrefs.GetInt("gameversion") == 11)

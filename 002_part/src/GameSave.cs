@@ -58,6 +58,7 @@ class GameSave : MonoBehaviour
 		}
 		set
 		{
+			instance.PersistCachedKeys();
 			PlayerPrefs.SetInt("GamePlayMode", (int)value);
             instance.UpdatePlayerPrefix();
             if(value == PlayMode.TimeMode) {
@@ -287,6 +288,7 @@ class GameSave : MonoBehaviour
 		string [] GUIDList = new string[Players.Count];
 		
 		PlayerPrefs.SetString("CurrentPlayerGUID", CurrentPlayerGUID);
+		gameCount = GetPlayerGameCountFromPref();
 		
 		if(Players.Count > 0)
 		{			
@@ -518,7 +520,7 @@ class GameSave : MonoBehaviour
             return;
         }
         Debug.Log("PersistCachedKeys " + SavedKeys.Count);
-        int i = 0;
+        int i = PlayerPrefs.GetInt(PlayerKey+NumActiveKeysStr, 0);
         foreach (string key in SavedKeys) {
             PlayerPrefs.SetString(PlayerKey+ActiveKeysStr + i.ToString(), key);
             ++i;

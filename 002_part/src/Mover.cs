@@ -43,7 +43,7 @@ public class Mover : MonoBehaviour
 		if ( Toggle && (gameObject.transform.localPosition == position) ) {
 			startPos = position;
 			if ( UseCurrentPosAsStartPos ) {
-				endPos = gameObject.transform.localPosition;
+				endPos = origPosition;
 			} else {
 				endPos = origPosition;
 			}

@@ -17,8 +17,8 @@ public class Utils
         float right;
         float bottom;
 
-        Vector3 min = -(collider.size / 2);
-        Vector3 max = collider.size / 2;
+        Vector3 min = collider.center - (collider.size / 2);
+        Vector3 max = collider.center + collider.size / 2;
 
         Vector3 vmin = go.transform.TransformPoint(min.x, min.y, 1);
         Vector3 vmax = go.transform.TransformPoint(max.x, max.y, 1);
@@ -99,7 +99,7 @@ public class Utils
 
     public static bool IsParent(GameObject parent, GameObject childy)
     {
-        GameObject curr = childy.transform.parent.gameObject;
+        GameObject curr = (childy.transform.parent != null) ? childy.transform.parent.gameObject : null;
         while ((curr != null) && (curr != parent)) {
             if (curr.transform.parent != null) {
                 curr = curr.transform.parent.gameObject;
