@@ -266,6 +266,23 @@ public class Help : Chapter
 		Assert.Equal(0, PlayerPrefs.GetInt("hintused"));
 	}
 
+	[Fact]
+	public void H1_ASecondHintInAFocusPanelPutsOutTheFirstOnesSparkle()
+	{
+		Build(() =>
+		{
+			ShowHide focus = Panel("focus", levels[0].transform, true);
+			focus.gameObject.AddComponent<FocusHints>().HintItemOrder = new[] { S.generator_scene13 };
+			H(S.generator_scene13, 300, focus.transform);
+		});
+		PlayerPrefs.SetInt("cheats_on", 1);
+		Tap(hintBtn);
+		Engine.Frames(2);
+		Tap(hintBtn);
+		Engine.Frames(2);
+		Assert.Single(Array.FindAll(Engine.Objects(), o => o.name == "glint(Clone)"));
+	}
+
 	string Cases(ShowHide a, ShowHide b, Action<Hint> rule)
 	{
 		Hint h = levels[0].AddComponent<Hint>();

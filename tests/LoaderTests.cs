@@ -95,9 +95,24 @@ public class LoaderTests : Title
 		Program.Press("proccedToDownload");
 		Engine.Frames(2);
 		Assert.StartsWith("alert: No Internet", EtceteraAndroid.shown);
+		EtceteraAndroid.shown = null;
+		Engine.Frames(2);
+		Assert.Null(EtceteraAndroid.shown);   // said once, not on every frame
 		Assert.Null(Application.loadedLevelName);
 		Application.internetReachability = NetworkReachability.ReachableViaCarrierDataNetwork;
 		Engine.Frame();
 		Assert.Equal("title", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void AFailedDownloadAlertsAndDoesNotGoOnToTheTitle()
+	{
+		Download();
+		WWW.failure = "timed out";
+		Program.Press("proccedToDownload");
+		Engine.Frames(30);
+		Assert.StartsWith("alert: Download Failed", EtceteraAndroid.shown);
+		Assert.Null(Application.loadedLevelName);
+		Assert.False(Caching.IsVersionCached("http://cdn.example/downloads/mobile/android/NightmareAdventures_WP/NAWPDroid-Streamed-Levels.unity3d", 2));
 	}
 }

@@ -13,6 +13,7 @@ public class LookTests : Scene, System.IDisposable
 	public new void Dispose()
 	{
 		SystemInfo.deviceModel = "stand-in device";
+		iPhoneSettings.generation = iPhoneGeneration.Unknown;
 		Screen.height = 768;
 		base.Dispose();
 	}
@@ -52,7 +53,7 @@ public class LookTests : Scene, System.IDisposable
 		iPhoneSettings.screenCanDarken = false;
 		Title();
 		Assert.Equal(new[] { "selectDE", "modeDE", "optionsDE" }, new[] { Tex(select), Tex(mode), Tex(options) });
-		Assert.Equal(new[] { "splashLow", "clickLow", "rateLow" }, new[] { Tex(splash), Tex(click), Tex(rate) });
+		Assert.Equal(new string[] { null, null, null }, new[] { Tex(splash), Tex(click), Tex(rate) });
 		Assert.Same(lowFont, label.font);
 		Assert.Equal(5, cam.orthographicSize);
 		Assert.False(norm.Visible || hd.Visible);
@@ -79,6 +80,14 @@ public class LookTests : Scene, System.IDisposable
 		Title();
 		Assert.Equal(new string[] { null, null, null }, new[] { Tex(select), Tex(mode), Tex(options) });
 		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void AnOlderIPhoneTakesTheSmallerSplashArt()
+	{
+		iPhoneSettings.generation = iPhoneGeneration.iPhone3GS;
+		Title();
+		Assert.Equal(new[] { "splashLow", "clickLow", "rateLow" }, new[] { Tex(splash), Tex(click), Tex(rate) });
 	}
 }
 

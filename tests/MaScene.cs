@@ -96,7 +96,12 @@ public abstract class MaScene : Chapter
 	{
 		ListOfMultiStateToggles list = Make("code", panel).AddComponent<ListOfMultiStateToggles>();
 		list.Toggles = new MultiStateToggle[4];
-		for (int i = 0; i < 4; i++) list.Toggles[i] = Toggle(10, -1, null, "");
+		for (int i = 0; i < 4; i++)
+		{
+			list.Toggles[i] = Toggle(10, -1, null, "");
+			list.Toggles[i].Persist = true;
+			list.Toggles[i].objGUID = "wheel" + i;
+		}
 		list.ActionOnComplete.reflectTo = to;
 		list.ActionOnComplete.methodName = method;
 		x = 0;

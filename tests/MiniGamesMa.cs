@@ -59,6 +59,7 @@ public class MiniGamesMa : MaScene
 		AssertWon(typeof(ComputerSymbolGame), true);
 		Reload();
 		AssertWon(typeof(ComputerSymbolGame), true);
+		Assert.Equal(new[] { -1, -1, -1, -1 }, Array.ConvertAll(code.Toggles, t => t.TogglePosition));
 	}
 
 	AgentGame Agent()

@@ -36,6 +36,10 @@ public class FocusHints : MonoBehaviour
 				{
 					if (hint.scene_item == itemID && hint.IsHintActive())
 					{
+						if (m_particle != null)
+						{
+							m_particle.TurnOff();
+						}
                         m_particle = new ShowParticleHelper (hint.gameObject, level.particle, 0f, 2.0f, 3.0f, hint.gameObject.transform.localPosition);
 						m_particle.Show(0f, true);
 

@@ -38,6 +38,8 @@ public class MultiStateToggle : MonoBehaviour
 		{
 			ImageIndex0Based = GameSave.GetChapterInt(objGUID, ImageIndex0Based);
 			bDestroyed = GameSave.GetChapterInt(objGUID+"destroyed", 0);
+			if( bDestroyed == 1 )
+			{ ImageIndex0Based = -1; }
 		}
 		
 		//	We want to duplicate the images so

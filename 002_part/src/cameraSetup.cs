@@ -9,7 +9,7 @@ public class cameraSetup : MonoBehaviour
     {
         string iDevice = SystemInfo.deviceModel;
 
-        if (iDevice == "iPad")
+        if (iDevice.StartsWith("iPad"))
         {
             sceneCamera.orthographicSize = 15.0f;
         }

@@ -14,8 +14,8 @@ public class iSpashTexture : MonoBehaviour
     {
         iPhoneGeneration device = iPhoneSettings.generation;
 
-        if (device != iPhoneGeneration.iPhone4 ||
-            device != iPhoneGeneration.iPad1Gen ||
+        if (device != iPhoneGeneration.iPhone4 &&
+            device != iPhoneGeneration.iPad1Gen &&
             device != iPhoneGeneration.Unknown)
         {
             iSplash.renderer.material.mainTexture = lowiSplashTexture;

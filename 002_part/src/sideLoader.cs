@@ -13,6 +13,7 @@ public class sideLoader : MonoBehaviour
 	public SpriteText availableSpace;
 	
     private WWW download;
+	private bool bAlerted;
 
     // Use this for initialization
 	void Start()
@@ -37,6 +38,7 @@ public class sideLoader : MonoBehaviour
 		{
 			if (Application.internetReachability != NetworkReachability.NotReachable)
 			{
+				bAlerted = false;
 				if (!download.isDone)
 				{
 					progressBar.Value = download.progress;
@@ -44,14 +46,20 @@ public class sideLoader : MonoBehaviour
 					int natural = (int)percent;
 					progressPercentage.Text = (natural).ToString();
 				}
+				else if (download.error != null)
+				{
+					EtceteraAndroid.showAlert ("Download Failed", "The download could not be completed: " + download.error, "OK");
+					bDownloading = false;
+				}
 				else
 				{
 					Application.LoadLevel("title");
 				}
 			}
-			else
+			else if (!bAlerted)
 			{
 				EtceteraAndroid.showAlert ("No Internet", "Your device is currently not connected to a network. Please connect to proceed with download", "OK");
+				bAlerted = true;
 			}
 		}
 	}

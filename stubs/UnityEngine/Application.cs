@@ -97,6 +97,8 @@ namespace UnityEngine
 	public class WWW
 	{
 		public static float seconds = 2;
+		// set by the host: the server fails each download with this error (a timeout, say); nothing is cached
+		public static string failure;
 		static readonly HashSet<string> s_cached = new HashSet<string>();
 		readonly string m_key;
 		readonly float m_start;
@@ -110,13 +112,14 @@ namespace UnityEngine
 			get
 			{
 				float p = s_cached.Contains(m_key) ? 1 : Mathf.Min(1, (Time.time - m_start) / seconds);
-				if (p >= 1) s_cached.Add(m_key);
+				if (p >= 1 && failure == null) s_cached.Add(m_key);
 				return p;
 			}
 		}
 		public bool isDone { get { return progress >= 1; } }
+		public string error { get { return isDone ? failure : null; } }
 
-		internal static void ClearCache() { s_cached.Clear(); }
+		internal static void ClearCache() { s_cached.Clear(); failure = null; }
 		internal static bool Cached(string url, int version) { return s_cached.Contains(url + "#" + version); }
 	}
 
