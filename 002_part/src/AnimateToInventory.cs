@@ -46,9 +46,10 @@ public class AnimateToInventory : AnimateFromTo
     {
         if( m_bTurningOff == true )
         {
-            if( Time.time > m_doneTime && m_particleAnim != null )
+            if( Time.time > m_doneTime )
             {
-                UnityEngine.Object.Destroy( m_particleAnim.m_obj );
+                if( m_particleAnim != null )
+                    UnityEngine.Object.Destroy( m_particleAnim.m_obj );
                 m_particleAnim = null;
 
                 return( true );

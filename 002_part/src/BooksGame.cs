@@ -3,6 +3,7 @@ using UnityEngine;
 public class BooksGame : MonoBehaviour {
     int[] initialOrder;
     Vector3[] slotPositions;
+    Vector3 emptyPosition;
     public BooksGamePiece[] books;
     bool bGameSolved;
     public BooksGamePiece emptyBook;
@@ -31,6 +32,7 @@ public class BooksGame : MonoBehaviour {
         emptyBook.theGame = this;
         emptyBook.SlotNum = books.Length;
         emptyBook.BookNum = books.Length;
+        emptyPosition = emptyBook.transform.localPosition;
 	}
     public void Click(BooksGamePiece book) {
         if(bGameSolved) {
@@ -81,6 +83,8 @@ public class BooksGame : MonoBehaviour {
             books[i].SlotNum = i;
             books[i].transform.localPosition = slotPositions[i];
         }
+        emptyBook.SlotNum = books.Length;
+        emptyBook.transform.localPosition = emptyPosition;
         
     }
 }

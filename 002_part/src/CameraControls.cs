@@ -153,7 +153,7 @@ public class CameraControls : MonoBehaviour {
 		            float newOrtho = origCamOrtho / zoom;
 
 					origFingerDist = currFingerDist;
-					origCamOrtho =  newOrtho;
+					origCamOrtho =  Mathf.Clamp(newOrtho, CamMinOrtho, CamMaxOrtho);
 					
 					if ( newOrtho < CamMinOrtho ) {
 						newOrtho = CamMinOrtho;

@@ -108,7 +108,7 @@ public class CutSceneController : MonoBehaviour
 					cs.theText[i] = new DisplayText();
 					cs.theText[i].theText = (string)textLine[textIndex];
 					string s = (string)textLine[durationIndex];
-					cs.theText[i].duration = (float)Convert.ToDouble(s);
+					cs.theText[i].duration = (float)Convert.ToDouble(s, System.Globalization.CultureInfo.InvariantCulture);
 				}
 			}
 				

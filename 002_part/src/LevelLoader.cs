@@ -67,9 +67,11 @@ public class LevelLoader : MonoBehaviour
 
         if (Utils.IsGerman())
         {
+            EtceteraAndroid.showProgressDialog("Loading", LoaderText.de);
         }
         else if (Utils.IsFrench())
         {
+            EtceteraAndroid.showProgressDialog("Loading", LoaderText.fr);
         }
         else
         {

@@ -51,6 +51,9 @@ public class LionPuzzle : MonoBehaviour
 		for (int i=0;i<Symbol.Length && i<SymbolWin.Length;i++)
 		{
 				Symbol[i].Toggle(SymbolWin[i]);
+		}
+		for (int i=0;i<Colours.Length && i<ColourWin.Length;i++)
+		{
 				Colours[i].Toggle(ColourWin[i]);		
 		}
 		CheckLionWin();

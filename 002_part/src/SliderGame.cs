@@ -148,6 +148,8 @@ public class SliderGame : MonoBehaviour
     /// </summary>
     public void SetToSolution()
     {
+        if (null != mover)
+            mover.Finish();
         for (int i = 0; i < Chits.Length; ++i)
             Chits[i] = Solution[i];
 

@@ -54,8 +54,10 @@ public class StarPuzzleScript : MonoBehaviour {
 				l.Show(true, true);
 			bPendingReset = false;
 		}
-		else if (!bWin && bCheckSkipResult && Time.time < skipTestTime)
+		else if (!bWin && bCheckSkipResult && Time.time >= skipTestTime) {
+			bCheckSkipResult = false;
 			LetterPressed();
+		}
 	}
 	
 	void LetterPressed () {

@@ -626,7 +626,7 @@ public class TitleController : MonoBehaviour
 	
 	public void removePlayer()
 	{
-		if ( currentPlayerIndex == -1 ) {
+		if ( currentPlayerIndex == -1 || currentPlayerIndex >= GameSave.instance.GetPlayers ().Count ) {
 			return;
 		}
 		var playerList = GameSave.instance.GetPlayers ();
