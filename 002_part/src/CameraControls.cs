@@ -153,7 +153,6 @@ public class CameraControls : MonoBehaviour {
 		            float newOrtho = origCamOrtho / zoom;
 
 					origFingerDist = currFingerDist;
-					origCamOrtho =  Mathf.Clamp(newOrtho, CamMinOrtho, CamMaxOrtho);
 					
 					if ( newOrtho < CamMinOrtho ) {
 						newOrtho = CamMinOrtho;
@@ -162,6 +161,7 @@ public class CameraControls : MonoBehaviour {
 					if ( newOrtho > CamMaxOrtho ) {
 						newOrtho = CamMaxOrtho;
 					}
+					origCamOrtho =  newOrtho;
 					
 					camera.orthographicSize = newOrtho;
 						

@@ -106,7 +106,6 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Clamp01(float v) { return v < 0 ? 0 : (v > 1 ? 1 : v); }
-		public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
 	}
 
 	public static class Random
