@@ -123,21 +123,21 @@ public class CameraControls : MonoBehaviour {
 			{
 				Debug.Log("TRACKING");
 				
-				Vector3 currentFingerWorldPos;
+				Vector3 currFingerCenter;
 				Vector3 recenterStartWorldPos = new Vector3(0,0,0);
 				if ( numTracking == 1 )
 				{
-					currentFingerWorldPos = currPosTracking[0];
+					currFingerCenter = currPosTracking[0];
 				}
 				else  
 				{
-					currentFingerWorldPos = (currPosTracking[0] + currPosTracking[1]) / 2.0f;
+					currFingerCenter = (currPosTracking[0] + currPosTracking[1]) / 2.0f;
 				}
 				
 				if ( numTracking == 2 )
 				{
 					
-					Vector3 currWorldEventPos = camera.ScreenToWorldPoint( currentFingerWorldPos );
+					Vector3 currWorldEventPos = camera.ScreenToWorldPoint( currFingerCenter );
 					
 		            float currFingerDist = Vector3.Distance( currPosTracking[0], currPosTracking[1]);
 	
@@ -165,21 +165,21 @@ public class CameraControls : MonoBehaviour {
 					
 					camera.orthographicSize = newOrtho;
 						
-					Vector3 translatedCurrWorldEventPos = camera.ScreenToWorldPoint( currentFingerWorldPos );
+					Vector3 translatedCurrWorldEventPos = camera.ScreenToWorldPoint( currFingerCenter );
 		            recenterStartWorldPos = currWorldEventPos - translatedCurrWorldEventPos;
 				}
 				
 				
 				Vector3 newCamPos = origCamPos + recenterStartWorldPos +
 					( camera.ScreenToWorldPoint( origFingerCenter ) 
-						- camera.ScreenToWorldPoint ( currentFingerWorldPos ) );
+						- camera.ScreenToWorldPoint ( currFingerCenter ) );
 				
 				
 				newCamPos = ClampCamPosition( newCamPos );
 
 				Velocity = (newCamPos-origCamPos) / Time.deltaTime;
 				
-				origFingerCenter = currentFingerWorldPos;
+				origFingerCenter = currFingerCenter;
 				origCamPos = newCamPos;
 				
 				camera.transform.localPosition = newCamPos;
