@@ -40,21 +40,21 @@ public class CameraHints : MonoBehaviour
 		}
 
         int i = 0;
-        int a = -1;
+        int visibleIndex = -1;
         for (i = 0; i < CameraImages.Length; i++)
         {
             if (CameraImages[i].Visible)
             {
-                a = i;
+                visibleIndex = i;
                 break;
             }
         }
-        if (a != -1 )
+        if (visibleIndex != -1 )
         {
-            CameraImages[a].Hide(true, true);
+            CameraImages[visibleIndex].Hide(true, true);
         }
 
-        a = -1;
+        visibleIndex = -1;
         for (int b=0;b<HintStates.Length;b++)
         {
             if (ChapterData.instance.HasState(HintStates[b]))
@@ -76,23 +76,23 @@ public class CameraHints : MonoBehaviour
     public void nextImage()
     {
         int i = 0;
-        int a = -1;
+        int visibleIndex = -1;
 
 
         for (i = 0; i < CameraImages.Length; i++)
         {
             if (CameraImages[i].Visible)
             {
-                a = i;
+                visibleIndex = i;
                 break;
             }
 		}
-		if (a != -1 )
+		if (visibleIndex != -1 )
 		{
-			CameraImages[a].Hide(true, true);
+			CameraImages[visibleIndex].Hide(true, true);
 		}
 
-        for (int b = a+1; b < HintStates.Length; b++)
+        for (int b = visibleIndex+1; b < HintStates.Length; b++)
         {
             if (ChapterData.instance.HasState(HintStates[b]))
             {
@@ -103,8 +103,8 @@ public class CameraHints : MonoBehaviour
             }
         }
 
-        a = -1;
-        for (int b = a + 1; b < HintStates.Length; b++)
+        visibleIndex = -1;
+        for (int b = visibleIndex + 1; b < HintStates.Length; b++)
         {
             if (ChapterData.instance.HasState(HintStates[b]))
             {
@@ -119,23 +119,23 @@ public class CameraHints : MonoBehaviour
     public void prevImage()
     {
         int i = 0;
-        int a = -1;
+        int visibleIndex = -1;
 
 
         for (i = 0; i < CameraImages.Length; i++)
         {
             if (CameraImages[i].Visible)
             {
-                a = i;
+                visibleIndex = i;
                 break;
             }
         }
 
-        if (a != -1)
+        if (visibleIndex != -1)
         {
-            CameraImages[a].Hide(true, true);
+            CameraImages[visibleIndex].Hide(true, true);
         }
-        for (int b = a-1; b >= 0; b--)
+        for (int b = visibleIndex-1; b >= 0; b--)
         {
             if (ChapterData.instance.HasState(HintStates[b]))
             {
@@ -146,7 +146,7 @@ public class CameraHints : MonoBehaviour
             }
         }
 
-        a = -1;
+        visibleIndex = -1;
 
         for (int b = HintStates.Length- 1; b >= 0; b--)
         {
