@@ -79,28 +79,20 @@ public class CandlePuzzle : MonoBehaviour {
 	public void setBlueCandle()
 	{
 		Debug.Log("Working with the BLUE candle "+emptyCandle.DisplayObject);
-		Vector3 objrot = (emptyCandle.DisplayObject.transform.localEulerAngles);
-		objrot = Vector3.zero;
-		emptyCandle.DisplayObject.transform.localEulerAngles = objrot;
+		emptyCandle.DisplayObject.transform.localEulerAngles = Vector3.zero;
 		Debug.Log("Rotating "+emptyCandle.DisplayObject+" to 0, 0, 0");
 		
-		Vector3 objscale = (emptyCandle.DisplayObject.transform.localScale);
-		objscale = Vector3.one;
-		emptyCandle.DisplayObject.transform.localScale = objscale;
+		emptyCandle.DisplayObject.transform.localScale = Vector3.one;
 		checkWin();
 	}
 
 	public void setRedCandle()
 	{
 		Debug.Log("Working with the RED Candle");
-		Vector3 objrot = (emptyCandle.DisplayObject.transform.localEulerAngles);
-		objrot = Vector3.zero;
-		emptyCandle.DisplayObject.transform.localEulerAngles = objrot;
+		emptyCandle.DisplayObject.transform.localEulerAngles = Vector3.zero;
 		Debug.Log("Rotating "+emptyCandle.DisplayObject+" to 0, 0, 0");
 		
-		Vector3 objscale = (emptyCandle.DisplayObject.transform.localScale);
-		objscale = Vector3.one;
-		emptyCandle.DisplayObject.transform.localScale = objscale;
+		emptyCandle.DisplayObject.transform.localScale = Vector3.one;
 		checkWin();
 	}
 	
