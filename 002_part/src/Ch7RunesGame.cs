@@ -33,14 +33,14 @@ public class Ch7RunesGame : MonoBehaviour
         }
         else if (PrevClick != piece.GridIndex)
         {
-            int NewTile = piece.GridIndex;
-            int TempChange = HotSpots[PrevClick].CurrentTile;
-            int MoveTo = HotSpots[NewTile].CurrentTile;
-            TileImages[TempChange].transform.position = HotSpots[NewTile].transform.position;
-            TileImages[MoveTo].transform.position = HotSpots[PrevClick].transform.position;
+            int newIndex = piece.GridIndex;
+            int prevTile = HotSpots[PrevClick].CurrentTile;
+            int newTile = HotSpots[newIndex].CurrentTile;
+            TileImages[prevTile].transform.position = HotSpots[newIndex].transform.position;
+            TileImages[newTile].transform.position = HotSpots[PrevClick].transform.position;
 
-            HotSpots[NewTile].CurrentTile = TempChange;
-            HotSpots[PrevClick].CurrentTile = MoveTo;
+            HotSpots[newIndex].CurrentTile = prevTile;
+            HotSpots[PrevClick].CurrentTile = newTile;
 
             PrevClick = -1;
             CheckWin();
