@@ -294,9 +294,9 @@ public class ChapterData : MonoBehaviour {
 						{
 							if(DebugCSVStrings)
 							{
-								if(ColumnDebug.Length > (int)i)
+								if(ColumnDebug.Length > i)
 								{
-									items[i]=((string)ColumnDebug[i]).ToString();
+									items[i]=ColumnDebug[i];
 								}
 								items[i]= (string)(items[i]) + linNum.ToString();
 								
@@ -422,7 +422,7 @@ public class ChapterData : MonoBehaviour {
 				if(info.Hints!=null && info.Hints.Count > idx && (info.Hints[idx]).Length > 0)
 				{
 					Debug.Log ("ShowHint String" + idx);
-					HeadsUpText.instance.ShowText((string)info.Hints[idx]);
+					HeadsUpText.instance.ShowText(info.Hints[idx]);
 				}
 			}
 		}
