@@ -120,22 +120,22 @@ public class ChapterData : MonoBehaviour {
 						InventoryItemDef inv = new InventoryItemDef();
 						inv.item = id;
 
-						string sNumber = (string)items[1];
-						inv.count = Convert.ToInt32(sNumber);
-						sNumber = (string)items[2];
-						inv.gameObject = GameObject.Find(sNumber);
+						string sField = (string)items[1];
+						inv.count = Convert.ToInt32(sField);
+						sField = (string)items[2];
+						inv.gameObject = GameObject.Find(sField);
 
 						// Don't have to add - defaults to true...
 						if(items.Count > 4) 
 						{
-							sNumber = (string)items[4];
-							if(sNumber.Length>0) {
+							sField = (string)items[4];
+							if(sField.Length>0) {
 								inv.scaled = (Convert.ToInt32((string)items[4]) == 0) ? false : true;
 							}
 						}
 						m_InvDef.Add(inv);
 						if (inv.gameObject == null) {
-							Debug.Log ("Inventory CSV: Can't Find game object for " + inv.item + " /input name: '" + sNumber + "'");
+							Debug.Log ("Inventory CSV: Can't Find game object for " + inv.item + " /input name: '" + sField + "'");
 						}
 					}
 				}
@@ -667,14 +667,14 @@ public class ChapterData : MonoBehaviour {
 	public void RemoveState(States_t inState)
 	{
 		ReadStates();
-		int len = 0;
+		int index = 0;
 		foreach (States_t st in m_states) {
 			if(inState == st) {
-				m_states.RemoveAt(len);
+				m_states.RemoveAt(index);
 				NotifyStateChanged(inState);
 				return;
 			}
-			len ++;
+			index ++;
 		}
 	}
 }
