@@ -51,9 +51,9 @@ public class ComputerSymbolGame : MonoBehaviour
         CodeObject.Toggles[3].Toggle(4);
         CodeObject.CurrentPosition = 3;
 
-        foreach (States_t i in RemoveStates)
+        foreach (States_t state in RemoveStates)
         {
-            ChapterData.instance.RemoveState(i);
+            ChapterData.instance.RemoveState(state);
         }
         TestSymbols();
     }
@@ -90,9 +90,9 @@ public class ComputerSymbolGame : MonoBehaviour
 			ActionOnWin.RunAction();
             Game.Win();
 
-            foreach (States_t i in RemoveStates)
+            foreach (States_t state in RemoveStates)
             {
-                ChapterData.instance.RemoveState(i);
+                ChapterData.instance.RemoveState(state);
             }
 		}
 		else if (idx3 != -1 && idx2 != -1 && idx1 != -1 && idx0 != -1)
