@@ -15,10 +15,10 @@ public class FadeOutIn
 		m_bLoop = true;
 		if( go.GetComponent<ParticleEmitter>() == null )
 		{
-            Color startAlpha = go.renderer.material.color;
-			Color endAlpha = new Color( startAlpha.r, startAlpha.g, startAlpha.b, minAlpha);
+            Color startColor = go.renderer.material.color;
+			Color endColor = new Color( startColor.r, startColor.g, startColor.b, minAlpha);
 
-            m_fader = new FadeHelper ( go.renderer, startAlpha, endAlpha);
+            m_fader = new FadeHelper ( go.renderer, startColor, endColor);
             m_fader.StartFade(m_outDur, false);
 		}
 	}
