@@ -73,7 +73,7 @@ public class DragFromInventory
 		// hit tests should be done in world coords, the drag object should be moved in what ever coords it requires presumably UI coords?
 
 		Vector3 worldPos = MainCamera.ScreenToWorldPoint (nowPos);
-		Vector3 otherPos = UICamera.ScreenToWorldPoint (nowPos);
+		Vector3 uiPos = UICamera.ScreenToWorldPoint (nowPos);
 
 		EZSimpleHotSpot hit = m_script.HitTest( ref worldPos, this.HotSpots );
 		if( hit != null ) {
@@ -86,7 +86,7 @@ public class DragFromInventory
 			m_lastHit = null;
 		}
 
-		m_item.DraggerObj.transform.position = otherPos;
+		m_item.DraggerObj.transform.position = uiPos;
 
 	}
 	
