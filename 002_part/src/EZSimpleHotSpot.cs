@@ -62,8 +62,8 @@ public class EZSimpleHotSpot : MonoBehaviour, IUIObject
 
     public virtual bool HitTestWantsInventory(Inventory_Items_t item)
     {
-        Precondition temp = null;
-        if ((WantsInventoryWhen.CheckConditions(ref temp)) && (WantsInventory == item))
+        Precondition failedCondition = null;
+        if ((WantsInventoryWhen.CheckConditions(ref failedCondition)) && (WantsInventory == item))
         {
             return true;
         }
