@@ -820,18 +820,18 @@ public class InventoryController : MonoBehaviour
   public void ShowHideInventory()
   {
     GameObject menuStoryObj = GameObject.Find("menuStory");
-    ShowHide mswd = menuStoryObj.GetComponent<ShowHide>() as ShowHide;
+    ShowHide menuStoryShowHide = menuStoryObj.GetComponent<ShowHide>() as ShowHide;
     GameObject menuCameraObj = GameObject.Find("menuCamera");
-    ShowHide cidw = menuCameraObj.GetComponent<ShowHide>() as ShowHide;
+    ShowHide menuCameraShowHide = menuCameraObj.GetComponent<ShowHide>() as ShowHide;
     if (null == m_animShowHideInv)
     {
       if (!m_bInventoryVisible)
       {
         if (GameSave.GamePlayMode != PlayMode.HardMode)
         {
-          cidw.Show(true, true);
+          menuCameraShowHide.Show(true, true);
         }
-        mswd.Show(true, true);
+        menuStoryShowHide.Show(true, true);
 
         m_animShowHideInv = new AnimateFromTo(m_InventoryObject, m_inventoryClosedPos, m_inventoryClosedPos + InventoryDelta, 0.0f, 0.25f, 0.0f, false);
         m_bInventoryVisible = true;
@@ -841,9 +841,9 @@ public class InventoryController : MonoBehaviour
       {
         if (GameSave.GamePlayMode != PlayMode.HardMode)
         {
-          cidw.Hide(true, true);
+          menuCameraShowHide.Hide(true, true);
         }
-        mswd.Hide(true, true);
+        menuStoryShowHide.Hide(true, true);
         m_animShowHideInv = new AnimateFromTo(m_InventoryObject, m_InventoryObject.transform.position, m_inventoryClosedPos, 0.0f, 0.25f, 0.0f, false);
         m_animShowHideInv.Animate();
         m_bInventoryVisible = false;
