@@ -820,9 +820,9 @@ public class InventoryController : MonoBehaviour
   public void ShowHideInventory()
   {
     GameObject menuStoryObj = GameObject.Find("menuStory");
-    ShowHide menuStoryShowHide = menuStoryObj.GetComponent<ShowHide>() as ShowHide;
+    ShowHide menuStoryShowHide = menuStoryObj.GetComponent<ShowHide>();
     GameObject menuCameraObj = GameObject.Find("menuCamera");
-    ShowHide menuCameraShowHide = menuCameraObj.GetComponent<ShowHide>() as ShowHide;
+    ShowHide menuCameraShowHide = menuCameraObj.GetComponent<ShowHide>();
     if (null == m_animShowHideInv)
     {
       if (!m_bInventoryVisible)
