@@ -616,9 +616,7 @@ public class InventoryController : MonoBehaviour
   public float GetXOffset()
   {
     var xOffset = DragXOffset;
-    iPhoneGeneration geneOrig = iPhoneSettings.generation; 
-
-    var gene = geneOrig; 
+    iPhoneGeneration gene = iPhoneSettings.generation; 
 
     if (gene == iPhoneGeneration.iPhone4 || gene == iPhoneGeneration.iPodTouch4Gen || gene == iPhoneGeneration.iPad1Gen) {
       xOffset = xOffset * 4;
