@@ -59,13 +59,13 @@ public class MantlePuzzle : MonoBehaviour {
 	
 	void CheckWinner()
 	{
-			if (Scrollers[0].Position==1)
+			if (Scrollers[Button01Scroller].Position==1)
 			{
-				if (Scrollers[1].Position==5)
+				if (Scrollers[Button02Scroller].Position==5)
 				{
-					if (Scrollers[2].Position==6)
+					if (Scrollers[Button03Scroller].Position==6)
 					{
-						if (Scrollers[3].Position==3)
+						if (Scrollers[Button04Scroller].Position==3)
 						{
 						Game.Win();
 						ActionOnWin.RunAction();
@@ -78,14 +78,14 @@ public class MantlePuzzle : MonoBehaviour {
 	
 	void	SetWinCondition()
 	{
-		Scrollers[0].ScrollTo(1);
-		Scrollers[0].ScrollPosition = 1;
-		Scrollers[1].ScrollTo(5);
-		Scrollers[1].ScrollPosition = 5;
-		Scrollers[2].ScrollTo(6);
-		Scrollers[2].ScrollPosition = 6;
-		Scrollers[3].ScrollTo(3);		
-		Scrollers[3].ScrollPosition = 3;
+		Scrollers[Button01Scroller].ScrollTo(1);
+		Scrollers[Button01Scroller].ScrollPosition = 1;
+		Scrollers[Button02Scroller].ScrollTo(5);
+		Scrollers[Button02Scroller].ScrollPosition = 5;
+		Scrollers[Button03Scroller].ScrollTo(6);
+		Scrollers[Button03Scroller].ScrollPosition = 6;
+		Scrollers[Button04Scroller].ScrollTo(3);		
+		Scrollers[Button04Scroller].ScrollPosition = 3;
 	}
 	
 	public void Skip()
