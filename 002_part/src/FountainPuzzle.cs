@@ -49,10 +49,10 @@ public class FountainPuzzle : MonoBehaviour
     {
         if (bRotating && null != RotationList)
         {
-            float xx = (30.0f / Duration) * Time.deltaTime;
-            if (30.0f - totalAngle <= xx)
+            float stepAngle = (30.0f / Duration) * Time.deltaTime;
+            if (30.0f - totalAngle <= stepAngle)
             {
-                xx = 30.0f - totalAngle;
+                stepAngle = 30.0f - totalAngle;
                 bRotating = false;
                 DoneUpdate();
             }
@@ -62,14 +62,14 @@ public class FountainPuzzle : MonoBehaviour
                 //rotate each element in the rotation by 30 degrees over Duration.
                 if(bClockwise)
                 {
-                    p.transform.RotateAround( RotationCenter.transform.position, Vector3.back, xx);
+                    p.transform.RotateAround( RotationCenter.transform.position, Vector3.back, stepAngle);
                 }
                 else
                 {
-                    p.transform.RotateAround( RotationCenter.transform.position, Vector3.forward, xx);
+                    p.transform.RotateAround( RotationCenter.transform.position, Vector3.forward, stepAngle);
                 }
             }
-            totalAngle += xx;
+            totalAngle += stepAngle;
         }
 
         //Check for a MoveHelper for re-arranging the outside of the fountain puzzle
