@@ -207,7 +207,7 @@ public class FountainPuzzle : MonoBehaviour
             m_mover = new MoveHelper(pp.gameObject, pp.gameObject.transform.localPosition, 
                 ExtraSlots[position - twelveOclockIndex].gameObject.transform.localPosition, Duration);
         }
-        else if (pp.position >= 12)
+        else if (pp.position >= twelveOclockIndex)
         {
             int pos = 3;
             if (0 == position)
@@ -329,7 +329,7 @@ public class FountainPuzzle : MonoBehaviour
                     return;
             }
 
-            if (p.position >= 12)
+            if (p.position >= twelveOclockIndex)
                 return;
         }
 
