@@ -33,12 +33,12 @@ public class FusePuzzle : MonoBehaviour
     }
     bool compare_angles(float expected, GameObject go)
     {
-        float x1 = expected - 5;
-        float x2 = expected + 5;
+        float minAngle = expected - 5;
+        float maxAngle = expected + 5;
 
-        float x3 = go.transform.localEulerAngles.z;
+        float angle = go.transform.localEulerAngles.z;
 
-        return ( x3 >= x1 && x3 <= x2);
+        return ( angle >= minAngle && angle <= maxAngle);
     }
     void solvePuzzle()
     {
