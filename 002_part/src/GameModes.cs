@@ -139,21 +139,21 @@ public class GameModes : MonoBehaviour
     public int TimeRemaining()
     {
         int Now = (int)Time.time;
-        int dS = Now - (LevelStartTime + pauseTime);
-        int r = LevelDuration - dS;
+        int elapsed = Now - (LevelStartTime + pauseTime);
+        int remaining = LevelDuration - elapsed;
 		
         if (addToTime != 0)
         {
 			
-            return r + addToTime;
+            return remaining + addToTime;
         }
 		
         if (subFromTime != 0)
         {
-            return r - subFromTime;
+            return remaining - subFromTime;
         }
 		
-        return r;
+        return remaining;
     }
 	
 	public void addTimeSmall()
