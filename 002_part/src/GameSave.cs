@@ -136,8 +136,7 @@ class GameSave : MonoBehaviour
 	{
 		get
 		{
-			string URL = PlayerPrefs.GetString(PlayerKey+"playerURL");
-			return URL;
+			return PlayerPrefs.GetString(PlayerKey+"playerURL");
 		}
 		set
 		{
@@ -218,9 +217,7 @@ class GameSave : MonoBehaviour
 
 	public string GetCurrentChapter()
 	{
-		string CurChapter = PlayerPrefs.GetString(PlayerKey+"CurrentChapter", string.Empty);
-
-		return CurChapter;
+		return PlayerPrefs.GetString(PlayerKey+"CurrentChapter", string.Empty);
 	}
 
 	public void AddPlayer(string playerName, bool makeCurrentPlayer)
