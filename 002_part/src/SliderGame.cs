@@ -106,21 +106,21 @@ public class SliderGame : MonoBehaviour
     ChitPosition GetOpenSlot()
     {
         int i = 0;
+        int column = 0;
         int row = 0;
-        int col = 0;
 
         for (i = 0; i < Chits.Length; ++i)
         {
             if (null == Chits[i])
             {
-                ChitPosition n = new ChitPosition(col, row);
+                ChitPosition n = new ChitPosition(row, column);
                 return n;
             }
-            ++row;
-            if (row >= nColumns)
+            ++column;
+            if (column >= nColumns)
             {
-                row = 0;
-                ++col;
+                column = 0;
+                ++row;
             }
         }
         return new ChitPosition(0, 0); //the game has been won
