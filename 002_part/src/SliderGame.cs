@@ -113,8 +113,7 @@ public class SliderGame : MonoBehaviour
         {
             if (null == Chits[i])
             {
-                ChitPosition n = new ChitPosition(row, column);
-                return n;
+                return new ChitPosition(row, column);
             }
             ++column;
             if (column >= nColumns)

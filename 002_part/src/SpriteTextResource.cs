@@ -11,10 +11,7 @@ public class SpriteTextResource : MonoBehaviour {
     {
         if (Str != GlobalStrings_t.NONE)
         {   
-            string temp = ChapterData.instance.GetGlobalString(Str, StringAction);
-         
-
-            gameObject.GetComponent<SpriteText>().Text = temp;
+            gameObject.GetComponent<SpriteText>().Text = ChapterData.instance.GetGlobalString(Str, StringAction);
         }
     }
 }

@@ -27,8 +27,7 @@ public class sideLoader : MonoBehaviour
 		{
 		    Debug.Log((drive.AvailableFreeSpace / 1024 / 1024));
 			
-			string testString = (drive.AvailableFreeSpace / 1024 / 1024).ToString();
-			availableSpace.Text = testString;
+			availableSpace.Text = (drive.AvailableFreeSpace / 1024 / 1024).ToString();
 		}
 	}
 	
