@@ -41,7 +41,7 @@ public class sideLoader : MonoBehaviour
 				if (!download.isDone)
 				{
 					progressBar.Value = download.progress;
-					float percent = (float)download.progress * 100;
+					float percent = download.progress * 100;
 					int natural = (int)percent;
 					progressPercentage.Text = (natural).ToString();
 				}
