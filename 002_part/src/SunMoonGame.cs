@@ -50,17 +50,17 @@ public class SunMoonGame : MonoBehaviour
 		Camera.main.audio.PlayOneShot(buttonClick);
 
 		
-		bool allGlowing = false;
+		bool anyGlowing = false;
 		foreach(SunMoonGamePiece p in pieces)
 		{
 			if (!p.IsDarkened)
 			{
-				allGlowing = true;
+				anyGlowing = true;
 				break;
 			}
 		}
 		
-		if (!allGlowing)
+		if (!anyGlowing)
 		{
 			foreach(SunMoonGamePiece p in pieces)
 			{
@@ -76,14 +76,14 @@ public class SunMoonGame : MonoBehaviour
 	
 	private bool Solved()
 	{
-		bool glowing = true;
+		bool darkened = true;
 		foreach(SunMoonGamePiece piece in pieces)
 		{	
-			if(piece.IsDarkened != glowing)
+			if(piece.IsDarkened != darkened)
 			{
 				return false;
 			}
-			glowing = !glowing;
+			darkened = !darkened;
 		}
 		
 		return true;
