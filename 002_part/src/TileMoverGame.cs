@@ -409,22 +409,22 @@ public class TileMoverGame : MonoBehaviour
     GameObject CreateTileGO(tile_type tl)
     {
         GameObject tile = null;
-        GameObject Checkerboard = null;
+        GameObject template = null;
         if (tl == tile_type.blue) {
-            Checkerboard = blueTile;
+            template = blueTile;
         }
         else if(tl == tile_type.white) {
-            Checkerboard = whiteTile;
+            template = whiteTile;
         }
         else if (tl == tile_type.orange) {
-            Checkerboard = orangeTile;
+            template = orangeTile;
         }
         else if (tl == tile_type.empty) {
-            Checkerboard = blank;
+            template = blank;
         }
-        if (Checkerboard != null) {
-            tile = (GameObject)Instantiate(Checkerboard);
-            tile.transform.parent = Checkerboard.transform.parent;
+        if (template != null) {
+            tile = (GameObject)Instantiate(template);
+            tile.transform.parent = template.transform.parent;
         }
         return tile; 
     }
