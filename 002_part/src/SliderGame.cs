@@ -130,12 +130,12 @@ public class SliderGame : MonoBehaviour
         if (Game.bWon)
             return;
 
-        ChitPosition n = GetOpenSlot();
-          Debug.Log("TryMove Open Slot " + n.Row + " " + n.Column);
+        ChitPosition openSlot = GetOpenSlot();
+          Debug.Log("TryMove Open Slot " + openSlot.Row + " " + openSlot.Column);
         Debug.Log("From  Slot " + theChit.Position.Row + " " + theChit.Position.Column);
-        if (theChit.Position.CanMoveTo(n))
+        if (theChit.Position.CanMoveTo(openSlot))
         {
-            Move(theChit, n);
+            Move(theChit, openSlot);
             Camera.main.audio.PlayOneShot(chitSlide);
             CheckWin();
         }
@@ -192,11 +192,11 @@ public class SliderGame : MonoBehaviour
         if (null != mover)
             mover.Finish();
         Debug.Log("Move CHit");
-        int n = theChit.Position.Row * nColumns + theChit.Position.Column;
-        int m = cp.Row * nColumns + cp.Column;
+        int fromIndex = theChit.Position.Row * nColumns + theChit.Position.Column;
+        int toIndex = cp.Row * nColumns + cp.Column;
 
-        Chits[m] = theChit;
-        Chits[n] = null;
+        Chits[toIndex] = theChit;
+        Chits[fromIndex] = null;
 
         Vector3 mv = cp.GetVectorFrom(theChit.Position, dx, dy);
         Debug.Log("SliderGame: Move By " + mv);
