@@ -97,9 +97,9 @@ public class Utils
         return true;
     }
 
-    public static bool IsParent(GameObject parent, GameObject childy)
+    public static bool IsParent(GameObject parent, GameObject child)
     {
-        GameObject curr = (childy.transform.parent != null) ? childy.transform.parent.gameObject : null;
+        GameObject curr = (child.transform.parent != null) ? child.transform.parent.gameObject : null;
         while ((curr != null) && (curr != parent)) {
             if (curr.transform.parent != null) {
                 curr = curr.transform.parent.gameObject;
