@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class ImageAndState
 {
-    private ShowHide gameObject;
+    private ShowHide Image;
     private States_t State;
 }
 
