@@ -14,7 +14,7 @@ public class PickWordPuzzleBG : MonoBehaviour
 		}
 		else
 		{
-			gameObject.GetComponent<LevelFader>().GoToLevel(10);
+			gameObject.GetComponent<LevelFader>().GoToLevel((int)Levels.Levels_t.LEVEL_AGE_ALTER_PUZZLE);
 		}
 	}
 }
