@@ -31,8 +31,7 @@ public class SetPlatform : MonoBehaviour
             device == iPhoneGeneration.iPad1Gen ||
             device == iPhoneGeneration.Unknown)
         {
-            GameObject fontObject = gameObject;
-            SpriteText fontText = fontObject.GetComponent<SpriteText>();
+            SpriteText fontText = gameObject.GetComponent<SpriteText>();
             fontText.SetFont(this.iPhone4Font, this.iPhone4FontMat);
         }
 
