@@ -135,7 +135,7 @@ public class AgentGame : MonoBehaviour {
 	}
 	
 	private void CheckWinner() {
-		if(Scrollers[0].Position == 6 && Scrollers[1].Position == 1 && Scrollers[2].Position == 3 && Scrollers[3].Position == 5 && Scrollers[4].Position == 2) {
+		if(Scrollers[Button01Scroller].Position == 6 && Scrollers[Button02Scroller].Position == 1 && Scrollers[Button03Scroller].Position == 3 && Scrollers[Button04Scroller].Position == 5 && Scrollers[Button05Scroller].Position == 2) {
 			Game.Win();
 			ActionOnWin.RunAction();
 		}
