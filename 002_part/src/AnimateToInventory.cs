@@ -24,10 +24,7 @@ public class AnimateToInventory : AnimateFromTo
 
         Debug.Log("AnimateToInventory"+m_from+" To "+m_to);
 
-        GameObject o;
-
-        o = fadeObj;
-        if( bFadeOutObj && o != null && o.renderer != null)
+        if( bFadeOutObj && fadeObj != null && fadeObj.renderer != null)
            m_itemToInventoryFader = new FadeOut( fadeObj, delay, true, false, null, -1 );
         if( particleObj != null )
         {
