@@ -66,11 +66,11 @@ public class AsylumDoorPuzzle : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-        int cc = 0;
+        int position = 0;
         Game.Initialize(gameObject);
         foreach ( AsylumDoorPuzzlePiece c in Pieces)
 		{
-            c.Position = cc++;
+            c.Position = position++;
             c.PuzzleState = AsylumDoorPuzzlePiece.State.normal;
             c.Game = this;
 		}
@@ -163,13 +163,13 @@ public class AsylumDoorPuzzle : MonoBehaviour
 
     int RedCount()
     {
-        int cub = 0;
+        int count = 0;
         foreach (AsylumDoorPuzzlePiece pc in Pieces)
         {
             if (AsylumDoorPuzzlePiece.State.red == pc.PuzzleState)
-                ++cub;
+                ++count;
         }
-        return cub;
+        return count;
     }
 
     void CheckWin()
@@ -235,19 +235,19 @@ public class AsylumDoorPuzzle : MonoBehaviour
 
     bool CheckResetGame()
     {
-        bool b = false;
+        bool needsReset = false;
         foreach (AsylumDoorPuzzlePiece pc in Pieces)
         {
             if (AsylumDoorPuzzlePiece.State.red == pc.PuzzleState ||
                 AsylumDoorPuzzlePiece.State.blue == pc.PuzzleState)
             {
-                b = true;
+                needsReset = true;
                 break;
             }
         }
-        if (b)
+        if (needsReset)
             ResetGame();
-        return b;
+        return needsReset;
     }
 
     /// <summary>
