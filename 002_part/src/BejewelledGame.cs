@@ -257,9 +257,8 @@ public class BejewelledGame : MonoBehaviour
 					if (LeverMoveStep == eMoveStep.kPause)
 					{
 						LockMoveStep = eMoveStep.kReturn;
-						float kd = moverLock.Duration;
 						moverLock = new MoveHelper(goLock , goLock.transform.localPosition ,
-							vecLockStartPos , kd);
+							vecLockStartPos , moverLock.Duration);
 					}
 				}
 				else if (LockMoveStep == eMoveStep.kReturn)
