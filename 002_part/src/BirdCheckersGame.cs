@@ -131,16 +131,16 @@ public class BirdCheckersGame : MonoBehaviour {
 		}
 		else
 		{
-			bool bNoneValid = false;
+			bool bAnyValid = false;
 			foreach(BirdCheckersPiece b in Birds)
 			{
 				int move = GetMove(b);
 				if (move !=0)
 				{
-					bNoneValid = true;
+					bAnyValid = true;
 				}
 			}
-			if (bNoneValid == false)
+			if (bAnyValid == false)
 			{
 				Birds[0].transform.localPosition = Pts[0].transform.localPosition;
 				Birds[0].Position = 0;		
