@@ -364,7 +364,7 @@ public class GridSwapGames : Chapter
 		{
 			AsylumDoorPuzzlePiece p = g.Pieces[i] = S("sign" + i, g, 200 + 120 * (i % 5), 600 - 120 * (i / 5), 80).AddComponent<AsylumDoorPuzzlePiece>();
 			int j = Array.IndexOf(g.winMoves, i) % 5;  // each chain of five: two moons, two eyes, a skull
-			p.PuzzleType = j < 2 ? AsylumDoorPuzzlePiece.k.moon : j < 4 ? AsylumDoorPuzzlePiece.k.eye : AsylumDoorPuzzlePiece.k.skull;
+			p.PuzzleType = j < 2 ? AsylumDoorPuzzlePiece.PieceType.moon : j < 4 ? AsylumDoorPuzzlePiece.PieceType.eye : AsylumDoorPuzzlePiece.PieceType.skull;
 			g.RedObs[i] = Sh("red", p);
 			g.BlueObjs[i] = Sh("blue", p);
 			g.Overlay[i] = Sh("green", p);

@@ -189,11 +189,11 @@ public class AsylumDoorPuzzle : MonoBehaviour
                 red[reds] = i;
                 reds++;
 
-                if (AsylumDoorPuzzlePiece.k.eye == pc.PuzzleType)
+                if (AsylumDoorPuzzlePiece.PieceType.eye == pc.PuzzleType)
                     ++eyes;
-                if (AsylumDoorPuzzlePiece.k.moon == pc.PuzzleType)
+                if (AsylumDoorPuzzlePiece.PieceType.moon == pc.PuzzleType)
                     ++moons;
-                if (AsylumDoorPuzzlePiece.k.skull == pc.PuzzleType)
+                if (AsylumDoorPuzzlePiece.PieceType.skull == pc.PuzzleType)
                     ++skulls;
             }
         }

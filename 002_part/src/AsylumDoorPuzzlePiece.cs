@@ -12,14 +12,14 @@ public class AsylumDoorPuzzlePiece : EZSimpleHotSpot
     }
 
     //type of puzzle piece
-    public enum k
+    public enum PieceType
     {
         moon,
         eye,
         skull
     }
     public State PuzzleState;
-    public k PuzzleType;
+    public PieceType PuzzleType;
 
     public int Position; //this must be unique.
     public AsylumDoorPuzzle Game;
