@@ -204,7 +204,7 @@ public class ConditionHelper
         {
             for (int i = 0; i < cond.Length; i++)
             {
-                failPrec = cond[i]; ;
+                failPrec = cond[i];
                 if (CheckCondition(cond[i]))
                 {
                     return true;

@@ -130,7 +130,7 @@ public class MultiStateToggle : MonoBehaviour
 	private void ShowIt()
 	{
 		GameObject theImage = theImageList[ImageIndex0Based];
-		Vector3 pos = base.gameObject.transform.position;
+		Vector3 pos = gameObject.transform.position;
 		pos.z = theImage.transform.position.z;
 		theImage.transform.position = pos;
 	}
