@@ -42,11 +42,7 @@ public class Mover : MonoBehaviour
 		endTime = Time.time + duration;
 		if ( Toggle && (gameObject.transform.localPosition == position) ) {
 			startPos = position;
-			if ( UseCurrentPosAsStartPos ) {
-				endPos = origPosition;
-			} else {
-				endPos = origPosition;
-			}
+			endPos = origPosition;
 			bMoved=false;
 		} else {
 	    	if ( UseCurrentPosAsStartPos ) {
