@@ -626,10 +626,10 @@ public class TitleController : MonoBehaviour
 	
 	public void removePlayer()
 	{
-		if ( currentPlayerIndex == -1 || currentPlayerIndex >= GameSave.instance.GetPlayers ().Count ) {
+		var playerList = GameSave.instance.GetPlayers ();
+		if ( currentPlayerIndex == -1 || currentPlayerIndex >= playerList.Count ) {
 			return;
 		}
-		var playerList = GameSave.instance.GetPlayers ();
 		string playerGUID = playerList [currentPlayerIndex].playerGUID;
 		GameSave.instance.RemovePlayer (playerGUID);
 
